@@ -278,7 +278,7 @@ namespace lmCore
                 if (isSingMode) { _musicLevel.sing = value; }
                 else { _musicLevel.disco = value; }
 
-                commSvc.UpdateOutputBase(ModuleIndex, lmCommProtocol.lmOutputBaseParam.singMusicLevel, value);
+                commSvc.UpdateOutputBase(ModuleIndex, isSingMode ? lmCommProtocol.lmOutputBaseParam.singMusicLevel : lmCommProtocol.lmOutputBaseParam.discoMusicLevel, value);
             }
         }
 
@@ -297,7 +297,7 @@ namespace lmCore
                 if (isSingMode) { _musicLevel.singPhase = value; }
                 else { _musicLevel.discoPhase = value; }
 
-                commSvc.UpdateOutputBase(ModuleIndex, lmCommProtocol.lmOutputBaseParam.singMusicLevelPhase, lmUtility.lmUtility.Bool2Short(value));
+                commSvc.UpdateOutputBase(ModuleIndex, isSingMode ? lmCommProtocol.lmOutputBaseParam.singMusicLevelPhase : lmCommProtocol.lmOutputBaseParam.discoMusicLevelPhase, lmUtility.lmUtility.Bool2Short(value));
             }
         }
 
@@ -316,7 +316,7 @@ namespace lmCore
                 if (isSingMode) { _micLevel.sing = value; }
                 else { _micLevel.disco = value; }
 
-                commSvc.UpdateOutputBase(ModuleIndex, lmCommProtocol.lmOutputBaseParam.singMicLevel, value);
+                commSvc.UpdateOutputBase(ModuleIndex, isSingMode ? lmCommProtocol.lmOutputBaseParam.singMicLevel : lmCommProtocol.lmOutputBaseParam.discoMicLevel, value);
             }
         }
 
@@ -335,7 +335,7 @@ namespace lmCore
                 if (isSingMode) { _micLevel.singPhase = value; }
                 else { _micLevel.discoPhase = value; }
 
-                commSvc.UpdateOutputBase(ModuleIndex, lmCommProtocol.lmOutputBaseParam.singMicLevelPhase, lmUtility.lmUtility.Bool2Short(value));
+                commSvc.UpdateOutputBase(ModuleIndex, isSingMode ? lmCommProtocol.lmOutputBaseParam.singMicLevelPhase : lmCommProtocol.lmOutputBaseParam.discoMicLevelPhase, lmUtility.lmUtility.Bool2Short(value));
             }
         }
 
@@ -354,7 +354,7 @@ namespace lmCore
                 if (isSingMode) { _echoLevel.sing = value; }
                 else { _echoLevel.disco = value; }
 
-                commSvc.UpdateOutputBase(ModuleIndex, lmCommProtocol.lmOutputBaseParam.singEchoLevel, value);
+                commSvc.UpdateOutputBase(ModuleIndex, isSingMode ? lmCommProtocol.lmOutputBaseParam.singEchoLevel : lmCommProtocol.lmOutputBaseParam.discoEchoLevel, value);
             }
         }
 
@@ -373,7 +373,7 @@ namespace lmCore
                 if (isSingMode) { _echoLevel.singPhase = value; }
                 else { _echoLevel.discoPhase = value; }
 
-                commSvc.UpdateOutputBase(ModuleIndex, lmCommProtocol.lmOutputBaseParam.singEchoLevelPhase, lmUtility.lmUtility.Bool2Short(value));
+                commSvc.UpdateOutputBase(ModuleIndex, isSingMode ? lmCommProtocol.lmOutputBaseParam.singEchoLevelPhase : lmCommProtocol.lmOutputBaseParam.discoEchoLevelPhase, lmUtility.lmUtility.Bool2Short(value));
             }
         }
 
@@ -392,7 +392,7 @@ namespace lmCore
                 if (isSingMode) { _reverbLevel.sing = value; }
                 else { _reverbLevel.disco = value; }
 
-                commSvc.UpdateOutputBase(ModuleIndex, lmCommProtocol.lmOutputBaseParam.singReverbLevel, value);
+                commSvc.UpdateOutputBase(ModuleIndex, isSingMode ? lmCommProtocol.lmOutputBaseParam.singReverbLevel : lmCommProtocol.lmOutputBaseParam.discoReverbLevel, value);
             }
         }
 
@@ -411,7 +411,7 @@ namespace lmCore
                 if (isSingMode) { _reverbLevel.singPhase = value; }
                 else { _reverbLevel.discoPhase = value; }
 
-                commSvc.UpdateOutputBase(ModuleIndex, lmCommProtocol.lmOutputBaseParam.singReverbLevelPhase, lmUtility.lmUtility.Bool2Short(value));
+                commSvc.UpdateOutputBase(ModuleIndex, isSingMode ? lmCommProtocol.lmOutputBaseParam.singReverbLevelPhase : lmCommProtocol.lmOutputBaseParam.discoReverbLevelPhase, lmUtility.lmUtility.Bool2Short(value));
             }
         }
 
@@ -776,7 +776,7 @@ namespace lmCore
 
         public void UpdateEQ(lmEQ.lmEQ EQ)
         {
-            
+            commSvc.UpdateEQ(ModuleIndex, EQ);
         }
 
         #endregion

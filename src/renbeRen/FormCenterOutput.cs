@@ -10,7 +10,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using lmCore = renbeRen.lmCore;
 
 
 namespace renbeRen
@@ -232,7 +231,7 @@ namespace renbeRen
         {
             lmUtility.FilterChangedEventArgs ne = e as lmUtility.FilterChangedEventArgs;
 
-            if (ne._fPoint.fType == renbeRen.lmEQ.lmFPointType.Highpass)
+            if (ne._fPoint.fType == lmEQ.lmFPointType.Highpass)
             {
                 this.lmSliderFreq1.currIndex = ne._fPoint.EQ.freqIndex;
                 _output.hpfFreq = ne._fPoint.EQ.freqIndex;
@@ -332,8 +331,8 @@ namespace renbeRen
             this.outputOption.Name = "outputOption";
             this.outputOption.Size = new System.Drawing.Size(256, 28);
             this.outputOption.TabIndex = 23;
-            this.outputOption.workMode = renbeRen.lmCore.lmWorkMode.Auto;
-            this.outputOption.workSelect = renbeRen.lmCore.lmWorkSelect.Sing;
+            this.outputOption.workMode = lmCore.lmWorkMode.Auto;
+            this.outputOption.workSelect = lmCore.lmWorkSelect.Sing;
             // 
             // audioRTAPanel
             // 

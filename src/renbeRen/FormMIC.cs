@@ -175,7 +175,7 @@ namespace renbeRen
             {
                 lmSliderFreq.Focused = true;
                 this.activeFilterIndex = 0;
-                micModule.hpf = lmSliderFreq.currIndex;
+                micModule.hpf = (short)lmSliderFreq.currIndex;
                 // The filter point is moved to the new frequency before the panel is redrawn, so
                 // the display shows the new hpf.
                 this.EQPanel.UpdateFilterPoint();

@@ -278,8 +278,8 @@ namespace renbeRen
             this.outputOption.Name = "outputOption";
             this.outputOption.Size = new System.Drawing.Size(256, 28);
             this.outputOption.TabIndex = 23;
-            this.outputOption.workMode = renbeRen.lmCore.lmWorkMode.Auto;
-            this.outputOption.workSelect = renbeRen.lmCore.lmWorkSelect.Sing;
+            this.outputOption.workMode = lmCore.lmWorkMode.Auto;
+            this.outputOption.workSelect = lmCore.lmWorkSelect.Sing;
             // 
             // audioRTAPanel
             // 
