@@ -34,6 +34,7 @@ namespace renbeRen.lmUI
             InitButton(btnReset, this, "btnReset", "Reset", 0);
             chkPass = new CheckBox();
             chkPass.Appearance = Appearance.Button;
+            chkPass.FlatAppearance.CheckedBackColor = Color.LightGreen;
             InitButton(chkPass, this, "chkPass", "Pass", 64);
 
             panelMode.Bounds = new Rectangle(136, 0, 128, 29);
@@ -55,7 +56,6 @@ namespace renbeRen.lmUI
             btn.Text = text;
             btn.Bounds = new Rectangle(left, 2, 60, 25);
             btn.FlatStyle = FlatStyle.Flat;
-            btn.FlatAppearance.CheckedBackColor = Color.LightGreen;
             btn.TextAlign = ContentAlignment.MiddleCenter;
             btn.Click += new EventHandler(button_Click);
             parent.Controls.Add(btn);
@@ -65,6 +65,7 @@ namespace renbeRen.lmUI
         {
             RadioButton rdo = new RadioButton();
             rdo.Appearance = Appearance.Button;
+            rdo.FlatAppearance.CheckedBackColor = Color.LightGreen;
             InitButton(rdo, parent, name, text, left);
             return rdo;
         }

@@ -33,6 +33,7 @@ namespace renbeRen.lmUI
             label.Bounds = new Rectangle(0, top, Width, 16);
             label.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             label.TextAlign = ContentAlignment.MiddleRight;
+            label.Padding = new Padding(0, 0, 3, 0);
             Controls.Add(label);
         }
     }

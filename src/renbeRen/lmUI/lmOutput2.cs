@@ -49,8 +49,8 @@ namespace renbeRen.lmUI
             SuspendLayout();
             AutoScaleMode = AutoScaleMode.None;
             Size = new Size(319, 253);
-            panelHPF = AddPanel("panelHPF", "HPF", 1, out labelHPFType, out cmbHPFType, out labelHPFFreq, out lmSliderHPFFreq, out labelHPFQ, out lmSliderHPFQ);
-            panelLPF = AddPanel("panelLPF", "LPF", 127, out labelLPFType, out cmbLPFType, out labelLPFFreq, out lmSliderLPFFreq, out labelLPFQ, out lmSliderLPFQ);
+            panelHPF = AddPanel("panelHPF", "HPF", 0, out labelHPFType, out cmbHPFType, out labelHPFFreq, out lmSliderHPFFreq, out labelHPFQ, out lmSliderHPFQ);
+            panelLPF = AddPanel("panelLPF", "LPF", 90, out labelLPFType, out cmbLPFType, out labelLPFFreq, out lmSliderLPFFreq, out labelLPFQ, out lmSliderLPFQ);
             ResumeLayout(false);
         }
 
@@ -61,22 +61,23 @@ namespace renbeRen.lmUI
             panel.Name = name;
             panel.Text = filter;
             panel.BorderStyle = BorderStyle.FixedSingle;
-            panel.Bounds = new Rectangle(1, top, 317, 124);
+            // 两个面板只占上方约 180 像素：页面在下方放延时和静音
+            panel.Bounds = new Rectangle(1, top, 317, 88);
             panel.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
 
-            labelType = AddLabel(panel, "label" + filter + "Type", "Filter Type", 30);
-            labelFreq = AddLabel(panel, "label" + filter + "Freq", "Frequency", 62);
-            labelQ = AddLabel(panel, "label" + filter + "Q", "Q", 94);
+            labelType = AddLabel(panel, "label" + filter + "Type", "Filter Type", 22);
+            labelFreq = AddLabel(panel, "label" + filter + "Freq", "Frequency", 45);
+            labelQ = AddLabel(panel, "label" + filter + "Q", "Q", 68);
 
             cmbType = new ComboBox();
             cmbType.DropDownStyle = ComboBoxStyle.DropDownList;
-            cmbType.Location = new Point(_cornerWidth, 26);
+            cmbType.Location = new Point(_cornerWidth, 18);
             panel.Controls.Add(cmbType);
             sliderFreq = new lmSliderFreq();
-            sliderFreq.Location = new Point(_cornerWidth, 58);
+            sliderFreq.Location = new Point(_cornerWidth, 41);
             panel.Controls.Add(sliderFreq);
             sliderQ = new lmSliderFreq();
-            sliderQ.Location = new Point(_cornerWidth, 90);
+            sliderQ.Location = new Point(_cornerWidth, 64);
             panel.Controls.Add(sliderQ);
             SetValueWidth(panel);
 

@@ -40,6 +40,7 @@ namespace renbeRen.lmUI
             panelEQs.BackColor = Color.White;
             panelEQs.BorderStyle = BorderStyle.FixedSingle;
             panelEQs.Bounds = new Rectangle(0, 0, 436, 218);
+            panelEQs.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             panelEQs.Controls.Add(lmEQParamLabel);
 
             lmEQParamLabel.Name = "lmEQParamLabel";
@@ -48,6 +49,7 @@ namespace renbeRen.lmUI
             EQOption.Name = "EQOption";
             EQOption.onlyShowResetAndPass = true;
             EQOption.Bounds = new Rectangle(0, 222, 130, 29);
+            EQOption.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
 
             AutoScaleMode = AutoScaleMode.None;
             BackColor = SkinManager.CurrentSkin.ThemeColor;
