@@ -39,14 +39,14 @@ namespace renbeRen.lmUI
             typeSelect.Location = new Point(10, 15);
             Controls.Add(typeSelect);
             InitLabel(labelFreq, 63, 16);
-            btnFreqDown = AddButton("-", 0, 79);
-            btnFreqUp = AddButton("+", 20, 79);
+            btnFreqDown = AddButton("btnFreqDown", "-", 0, 79);
+            btnFreqUp = AddButton("btnFreqUp", "+", 20, 79);
             InitLabel(labelGain, 98, 16);
-            btnGainDown = AddButton("-", 0, 114);
-            btnGainUp = AddButton("+", 20, 114);
+            btnGainDown = AddButton("btnGainDown", "-", 0, 114);
+            btnGainUp = AddButton("btnGainUp", "+", 20, 114);
             InitLabel(labelQ, 133, 16);
-            btnQDown = AddButton("-", 0, 149);
-            btnQUp = AddButton("+", 20, 149);
+            btnQDown = AddButton("btnQDown", "-", 0, 149);
+            btnQUp = AddButton("btnQUp", "+", 20, 149);
             ResumeLayout(false);
 
             typeSelect.RegisterEQTypeChangedHandler(new EventHandler(typeSelect_EQTypeChanged));
@@ -60,9 +60,10 @@ namespace renbeRen.lmUI
             Controls.Add(label);
         }
 
-        private Button AddButton(string text, int left, int top)
+        private Button AddButton(string name, string text, int left, int top)
         {
             Button btn = new Button();
+            btn.Name = name;
             btn.Text = text;
             btn.Bounds = new Rectangle(left, top, 20, 15);
             btn.FlatStyle = FlatStyle.Flat;
