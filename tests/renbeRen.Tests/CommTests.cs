@@ -10,6 +10,9 @@ using lmComm;
 using lmCore;
 using Xunit;
 
+// The tests share the lmModules and lmCommService singletons: run them one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace renbeRen.Tests
 {
     /// <summary>Starts the device stand-in (stubs/DeviceStub) on a free loopback port.</summary>
@@ -65,16 +68,16 @@ namespace renbeRen.Tests
         }
     }
 
+    /// <summary>Points the link at the stand-in; the shared modules are put back after each test.</summary>
     [Collection("device")]
-    public class CommTests : IClassFixture<DeviceStubProcess>, IDisposable
+    public class DeviceTestBase : IClassFixture<DeviceStubProcess>, IDisposable
     {
-        static readonly lmModules modules = lmModules.GetInstance();
-        static readonly lmCommService svc = lmCommService.GetInstance();
-        readonly DeviceStubProcess device;
+        protected static readonly lmModules modules = lmModules.GetInstance();
+        protected static readonly lmCommService svc = lmCommService.GetInstance();
+        protected readonly DeviceStubProcess device;
         readonly string snapshot = Path.GetTempFileName();
-        readonly List<string> messages = new List<string>();
 
-        public CommTests(DeviceStubProcess device)
+        public DeviceTestBase(DeviceStubProcess device)
         {
             this.device = device;
             lmDataStorage.Save(snapshot);
@@ -88,6 +91,15 @@ namespace renbeRen.Tests
             string err;
             lmDataStorage.Load(snapshot, out err);
             File.Delete(snapshot);
+        }
+    }
+
+    public class CommTests : DeviceTestBase
+    {
+        readonly List<string> messages = new List<string>();
+
+        public CommTests(DeviceStubProcess device) : base(device)
+        {
         }
 
         short[] Values()

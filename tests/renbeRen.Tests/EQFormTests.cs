@@ -1,32 +1,21 @@
-using System.IO;
-using System.Linq;
 using System.Windows.Forms;
-using lmComm;
 using lmCore;
 using renbeRen.lmUI;
 using Xunit;
 
 namespace renbeRen.Tests
 {
-    [Collection("device")]
-    public class EQFormTests : IClassFixture<DeviceStubProcess>
+    public class EQFormTests : DeviceTestBase
     {
-        readonly DeviceStubProcess device;
-
-        public EQFormTests(DeviceStubProcess device)
+        public EQFormTests(DeviceStubProcess device) : base(device)
         {
-            this.device = device;
         }
 
         /// <summary>A main output band edited in its column reaches the device through lmOutput.UpdateEQ.</summary>
         [Fact]
         public void MainOutputColumnEditReachesDevice()
         {
-            lmMainOutput main = lmModules.GetInstance().mainOutput;
-            lmCommService svc = lmCommService.GetInstance();
-            string snapshot = Path.GetTempFileName();
-            lmDataStorage.Save(snapshot);
-            svc.port = device.port;
+            lmMainOutput main = modules.mainOutput;
             Assert.True(svc.Connect(s => { }));
             using (var form = new lmOutput7BandEQ(new lmEQPanel(), main))
             {
@@ -37,10 +26,6 @@ namespace renbeRen.Tests
                 Assert.Equal(before + 1, main.EQs[1].gainIndex);
                 Assert.Equal(main.EQs[1].gainIndex, device.Word(main.ModuleIndex, 30 + 5 * 1 + 2));
             }
-            svc.Disconnect();
-            string err;
-            lmDataStorage.Load(snapshot, out err);
-            File.Delete(snapshot);
         }
     }
 }

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using lmComm;
@@ -10,28 +8,11 @@ using Xunit;
 namespace renbeRen.Tests
 {
     /// <summary>Each page shown as the program shows it, driven through its own controls (run under Xvfb).</summary>
-    [Collection("device")]
-    public class PageTests : IClassFixture<DeviceStubProcess>, IDisposable
+    public class PageTests : DeviceTestBase
     {
-        static readonly lmModules modules = lmModules.GetInstance();
-        static readonly lmCommService svc = lmCommService.GetInstance();
-        readonly DeviceStubProcess device;
-        readonly string snapshot = Path.GetTempFileName();
-
-        public PageTests(DeviceStubProcess device)
+        public PageTests(DeviceStubProcess device) : base(device)
         {
-            this.device = device;
-            lmDataStorage.Save(snapshot);
-            svc.port = device.port;
             Assert.True(svc.Connect(s => { }));
-        }
-
-        public void Dispose()
-        {
-            svc.Disconnect();
-            string err;
-            lmDataStorage.Load(snapshot, out err);
-            File.Delete(snapshot);
         }
 
         /// <summary>Checks the page has its texts (a failure would block on a message box), shows it and checks no Chinese caption is left.</summary>
