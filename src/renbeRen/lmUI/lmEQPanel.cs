@@ -380,7 +380,7 @@ namespace renbeRen.lmUI
             foreach (EventHandler h in _FilterChanged.GetInvocationList())
             {
                 Control target = h.Target as Control;
-                if (target != null)
+                if (target != null && target.Visible)
                 {
                     h(this, args);
                 }
