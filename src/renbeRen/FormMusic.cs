@@ -241,7 +241,7 @@ namespace renbeRen
             this.InitEQs();
             base.InitEQParams();
 
-            this.EQOption.isPass = this.musicModule.isPass;
+            this.UpdateEQOption();
 
             this.UpdateEQPanel();
         }
@@ -257,7 +257,7 @@ namespace renbeRen
         {
             this.musicModule.isPass = isPass;
             this.EQPanel.isEQPass = isPass;
-            this.panelEQs.Enabled = !isPass;
+            this.panelEQs.Enabled = !isPass && !this.musicModule.isAuto;
         }
 
         public void UpdateWorkStatus()

@@ -42,6 +42,15 @@ namespace renbeRen
             this.Visible = true;
         }
 
+        private void FormShowInfo_Load(object sender, EventArgs e)
+        {
+            string err;
+            if (!lmMultiLanguage.LoadLanguage(this, out err))
+            {
+                MessageBox.Show(err + Environment.NewLine + lmCore.lmResource.GetInstance()._strDict["LoadLanguageFailed"], lmCore.lmResource.GetInstance()._strDict["LoadLanguage"], MessageBoxButtons.OK, MessageBoxIcon.Stop);
+            }
+        }
+
         private void btnConfirm_Click(object sender, EventArgs e)
         {
             Init();
@@ -141,6 +150,7 @@ namespace renbeRen
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Connection Status";
             this.TopMost = true;
+            this.Load += new System.EventHandler(this.FormShowInfo_Load);
             this.ResumeLayout(false);
             this.PerformLayout();
         }

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Windows.Forms;
 using System.Xml;
@@ -23,7 +24,15 @@ namespace renbeRen
             }
 
             XmlDocument doc = new XmlDocument();
-            doc.Load(file);
+            try
+            {
+                doc.Load(file);
+            }
+            catch (Exception ex)
+            {
+                msg = ex.Message;
+                return false;
+            }
             XmlNode form = doc.SelectSingleNode("/language/forms/form[@name='" + c.Name + "']")
                 ?? doc.SelectSingleNode("/language/forms/form[@name='" + c.GetType().Name + "']");
             if (form == null)

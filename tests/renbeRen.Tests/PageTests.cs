@@ -1,4 +1,6 @@
+using System;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using lmComm;
 using lmCore;
@@ -90,6 +92,37 @@ namespace renbeRen.Tests
                 modules.system._musicInputGain = lmMusicInputGain.Input0dB;
                 Assert.True(svc.Connect(s => { }));
                 Assert.Equal(lmMusicInputGain.Input3dB, modules.system.musicInputGain);
+            }
+        }
+
+        /// <summary>The option clicks keep the music columns disabled in Auto and while the chosen bank is passed.</summary>
+        [Fact]
+        public void MusicColumnsFollowAutoAndTheChosenBanksPass()
+        {
+            modules.music._workMode = lmWorkMode.Manual;
+            modules.music._workSelect = lmWorkSelect.Sing;
+            modules.music._singEQIsPass = modules.music._discoEQIsPass = false;
+            using (var page = Open(new FormMusic(new lmEQPanel())))
+            {
+                page.InitUIFormData();
+                Control columns = Find<Control>(page, "panelEQs");
+                CheckBox pass = Find<CheckBox>(page, "chkPass");
+                MethodInfo click = typeof(CheckBox).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance);
+                short gain = device.Word(modules.music.ModuleIndex, 6);   // Sing band 1's gain: bands of 5 words from word 4
+
+                Find<RadioButton>(page, "rdoAuto").PerformClick();
+                click.Invoke(pass, new object[] { EventArgs.Empty });
+                click.Invoke(pass, new object[] { EventArgs.Empty });
+                Assert.False(columns.Enabled);
+                Find<Button>(Find<Control>(page, "EQ1"), "btnGainUp").PerformClick();
+                Assert.Equal(gain, device.Word(modules.music.ModuleIndex, 6));
+
+                Find<RadioButton>(page, "rdoManual").PerformClick();
+                click.Invoke(pass, new object[] { EventArgs.Empty });
+                Find<RadioButton>(page, "rdoDisco").PerformClick();
+                Assert.True(columns.Enabled);
+                Find<RadioButton>(page, "rdoSing").PerformClick();
+                Assert.False(columns.Enabled);
             }
         }
 

@@ -34,7 +34,7 @@ namespace renbeRen.lmUI
             InitButton(btnReset, this, "btnReset", "Reset", 0);
             chkPass = new CheckBox();
             chkPass.Appearance = Appearance.Button;
-            chkPass.FlatAppearance.CheckedBackColor = Color.LightGreen;
+            chkPass.CheckedChanged += new EventHandler(chkPass_CheckedChanged);
             InitButton(chkPass, this, "chkPass", "Pass", 64);
 
             panelMode.Bounds = new Rectangle(136, 0, 128, 29);
@@ -118,6 +118,14 @@ namespace renbeRen.lmUI
         #endregion
 
         #region handler
+
+        /// <summary>
+        /// Mono 把复选按钮的 FlatAppearance.CheckedBackColor 画在有焦点时而不是选中时，所以直通的状态由背景色显示
+        /// </summary>
+        private void chkPass_CheckedChanged(object sender, EventArgs e)
+        {
+            chkPass.BackColor = chkPass.Checked ? Color.LightGreen : Color.Empty;
+        }
 
         /// <summary>
         /// 同一个处理函数只登记一次，所以派生页面和 lmFormBase 都调用 InitEQOption 时每次点击仍只处理一次
