@@ -698,7 +698,7 @@ namespace lmComm
             byte[] data = GetValidData(buffer);
             string deviceModeName = lmBinary2String(data);
             lmCore.lmModules.GetInstance().system._deviceModeNames[modeIndex] = deviceModeName;
-            return false;
+            return true;
         }
         public static bool ParseSystemData(byte[] buffer)
         {
@@ -1148,6 +1148,10 @@ namespace lmComm
             obj.reverbMicLPF_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (length++));
             obj._reverbMusicLevelPhase = (GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * length++) == 0 ? false : true);
             obj.reverbMusicLevel_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (length++));
+            obj.reverbMusicHPF_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (length++));
+            obj.reverbMusicLPF_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (length++));
+            obj.reverbBassDamp_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (length++));
+            obj.reverbTrebleDamp_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (length++));
         }
         public static byte[] WriteReverbEffectModuleCmd()
         {
@@ -1514,7 +1518,7 @@ namespace lmComm
             var data_length = buffer_.Length;
             for (int i = 0; i < data_length; i++)
             {
-                if (buffer_[i] == Header && i + 1 < data_length && buffer_[i + 1] == Identity && i + 2 < data_length && buffer_[i + 2] + 3 <= data_length)
+                if (buffer_[i] == Header && i + 1 < data_length && buffer_[i + 1] == Identity && i + 2 < data_length && i + buffer_[i + 2] + 3 <= data_length)
                 {
                     //获取一条字节命令的长度 = 包头（1）+ 识别码（1）+ 数据长度（1）+ 数据
                     int length_ = (buffer_[i + 2] + 3);
@@ -1547,7 +1551,7 @@ namespace lmComm
             var data_length = buffer_.Length;
             for (int i = 0; i < data_length; i++)
             {
-                if (buffer_[i] == Header && i + 1 < data_length && buffer_[i + 1] == Identity && i + 2 < data_length && buffer_[i + 2] + 3 <= data_length)
+                if (buffer_[i] == Header && i + 1 < data_length && buffer_[i + 1] == Identity && i + 2 < data_length && i + buffer_[i + 2] + 3 <= data_length)
                 {
                     int length_ = (buffer_[i + 2] + 3);
                     int length_1 = i + length_ - 1;
@@ -1913,7 +1917,7 @@ namespace lmComm
             lr = 0x17,
             delay = 0x18,
             mute = 0x19,
-            currEQIndex = 0x0A,
+            currEQIndex = 0x1A,
             isPass = 0x1B,
         }
 

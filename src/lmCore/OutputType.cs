@@ -1223,7 +1223,7 @@ namespace lmCore
             delayAddr = 24;
             muteAddr = 25;
 
-            currEQIndexAddr = 10;
+            currEQIndexAddr = 26;
             isPassAddr = 27;
         }
 

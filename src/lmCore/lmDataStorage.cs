@@ -296,7 +296,8 @@ namespace lmCore
                 }
             }
 
-            return true;
+            err = lmResource.GetInstance()._strDict["LoadFileException"];
+            return false;
         }
         #endregion
 
@@ -900,6 +901,12 @@ namespace lmCore
 
             AppendDataNode(xmldoc, reverbEffectNode, ReverbMusicLevelPhaseName, reverbEffect.reverbMusicLevelPhase);
             AppendDataNode(xmldoc, reverbEffectNode, ReverbMusicLevelName, reverbEffect.reverbMusicLevel);
+
+            AppendDataNode(xmldoc, reverbEffectNode, ReverbMusicHPFName, reverbEffect.reverbMusicHPF);
+            AppendDataNode(xmldoc, reverbEffectNode, ReverbMusicLPFName, reverbEffect.reverbMusicLPF);
+
+            AppendDataNode(xmldoc, reverbEffectNode, ReverbTrebleDampName, reverbEffect.reverbTrebleDamp);
+            AppendDataNode(xmldoc, reverbEffectNode, ReverbBassDampName, reverbEffect.reverbBassDamp);
         }
         static bool ParseReverbEffectNode(XmlElement reverbEffectNode)
         {

@@ -129,7 +129,7 @@ namespace renbeRen
             this.rdoFBE3.Size = new System.Drawing.Size(32, 22);
             this.rdoFBE3.TabIndex = 7;
             this.rdoFBE3.TabStop = true;
-            this.rdoFBE3.Text = "2";
+            this.rdoFBE3.Text = "3";
             this.rdoFBE3.UseVisualStyleBackColor = true;
             // 
             // rdoFBE2

@@ -108,7 +108,7 @@ namespace renbeRen.Tests
                 modules.musicDEQ.discoDEQs[2].dynamicScaleIndex, modules.echoEffect.EQs[2].SIndex,
                 modules.reverbEffect._reverbMusicLevel, modules.mainOutput.EQs[4].freqIndex, modules.subOutput._lpfQ,
                 modules.centerOutput._delay, lmUtility.lmUtility.Bool2Short(modules.surOutput._rightChMute),
-                modules.system._micMaxVolume };
+                modules.system._micMaxVolume, modules.reverbEffect._reverbTrebleDamp };
         }
 
         void SetValues(short v)
@@ -123,6 +123,7 @@ namespace renbeRen.Tests
             modules.centerOutput._delay = v;
             modules.surOutput._rightChMute = v != 0;
             modules.system._micMaxVolume = v;
+            modules.reverbEffect._reverbTrebleDamp = v;
         }
 
         [Fact]
@@ -149,6 +150,7 @@ namespace renbeRen.Tests
             svc.UpdateEQ(modules.music.ModuleIndex, modules.music.EQs[2]);
             modules.mainOutput.EQs[1].gainIndex = 19;
             modules.mainOutput.UpdateEQ(modules.mainOutput.EQs[1]);
+            modules.centerOutput.currEQIndex = 3;
 
             Assert.Equal(33, device.Word(1, 0));
             Assert.Equal(123, device.Word(5, 24));
@@ -157,6 +159,25 @@ namespace renbeRen.Tests
             Assert.Equal(17, device.Word(0, 56 + 5 * 2 + 2));
             Assert.Equal(1, device.Word(5, 28));
             Assert.Equal(19, device.Word(5, 30 + 5 * 1 + 2));
+            Assert.Equal(3, device.Word(modules.centerOutput.ModuleIndex, 26));   // after the mute word
+        }
+
+        /// <summary>A frame after stray bytes: not taken while it is cut off, taken whole once it is complete.</summary>
+        [Fact]
+        public void ReadCheckFindsAFrameAfterStrayBytes()
+        {
+            var frame = lmCommProtocol.GetConnection().ToList();
+            var bytes = new List<byte> { 0x00 };
+            bytes.AddRange(frame.Take(frame.Count - 1));
+            var buffer = new byte[64];
+            Assert.False(lmCommProtocol.CheckReadResponseIsOk(bytes));
+            Assert.False(lmCommProtocol.CheckReadResponseIsOk(bytes, buffer));
+
+            bytes.Add(frame.Last());
+            Assert.True(lmCommProtocol.CheckReadResponseIsOk(bytes));
+            Assert.True(lmCommProtocol.CheckReadResponseIsOk(bytes, buffer));
+            Assert.Equal(frame, buffer.Take(frame.Count));
+            Assert.Empty(bytes);
         }
 
         [Fact]

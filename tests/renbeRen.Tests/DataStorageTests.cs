@@ -21,6 +21,7 @@ namespace renbeRen.Tests
             modules.system._musicStartVolume = 30;
             modules.echoEffect._echoRepeat = 77;
             modules.reverbEffect._reverbTime = 55;
+            modules.reverbEffect._reverbBassDamp = 7;
             lmDataStorage.Save(file);
 
             modules.music.singEQs[2].gainIndex = 1;
@@ -31,6 +32,7 @@ namespace renbeRen.Tests
             modules.system._musicStartVolume = 0;
             modules.echoEffect._echoRepeat = 0;
             modules.reverbEffect._reverbTime = 0;
+            modules.reverbEffect._reverbBassDamp = 0;
             string err;
             Assert.True(lmDataStorage.Load(file, out err), err);
 
@@ -42,6 +44,7 @@ namespace renbeRen.Tests
             Assert.Equal(30, modules.system._musicStartVolume);
             Assert.Equal(77, modules.echoEffect.echoRepeat);
             Assert.Equal(55, modules.reverbEffect.reverbTime);
+            Assert.Equal(7, modules.reverbEffect.reverbBassDamp);
             File.Delete(file);
         }
 
@@ -56,6 +59,10 @@ namespace renbeRen.Tests
             File.WriteAllText(file, "<renbeRen modle=\"M10\"><modules/></renbeRen>");
             Assert.False(lmDataStorage.Load(file, out err));
             Assert.Equal(lmResource.GetInstance()._strDict["FileInconsistent"], err);
+
+            File.WriteAllText(file, "<preset><modules/></preset>");
+            Assert.False(lmDataStorage.Load(file, out err));
+            Assert.Equal(lmResource.GetInstance()._strDict["LoadFileException"], err);
             File.Delete(file);
         }
     }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using lmCore;
 using Xunit;
 
@@ -8,7 +9,7 @@ namespace renbeRen.Tests
     [Collection("device")]
     public class LanguageTests
     {
-        /// <summary>A cut-off language file: the message texts the code looks up are still there, and a form's language load reports the failure.</summary>
+        /// <summary>A cut-off language file: the message texts the code looks up are still there, a form's language load reports the failure, and the MIC page's own captions tell the shift levels apart.</summary>
         [Fact]
         public void BrokenLanguageFileLeavesTheDefaultTexts()
         {
@@ -27,6 +28,11 @@ namespace renbeRen.Tests
                 using (var form = new FormShowInfo())
                 {
                     Assert.False(lmMultiLanguage.LoadLanguage(form, out msg));
+                }
+                using (var mic = new FormMIC(new renbeRen.lmUI.lmEQPanel()))
+                {
+                    Assert.False(lmMultiLanguage.LoadLanguage(mic, out msg));
+                    Assert.Equal("1 2 3", string.Join(" ", new[] { "rdoFBE1", "rdoFBE2", "rdoFBE3" }.Select(n => mic.Controls.Find(n, true)[0].Text)));
                 }
             }
             finally

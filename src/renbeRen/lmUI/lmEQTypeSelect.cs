@@ -115,10 +115,10 @@ namespace renbeRen.lmUI
 				newType = lmEQType.HighShelf;
 			}
 
-			lmEQType oldType = _eq.type;
+			lmEQType oldType = this.type;
 			this.type = newType;
 
-			if(oldType != newType)
+			if(oldType != this.type)
 			{
 				if( EQTypeChangedHandler != null )
 				{
