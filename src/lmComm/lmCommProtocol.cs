@@ -57,7 +57,7 @@ namespace lmComm
         /// </summary>
         private const byte DataLength = 9;
         /// <summary>
-        /// 写有效数据的字节个数
+        /// 写 EQ 命令的长度（19 个字节）
         /// </summary>
         private const byte WriteEQCmdLength = 19;
         /// <summary>
@@ -118,7 +118,7 @@ namespace lmComm
             verificationCode = 0x50,		//验证码
             pcDataDownload2Device = 0x0F, //将PC数据下载到设备
             deviceDataUpload2Pc = 0x10,   //将设备数据上传到 PC
-            enableRomote = 0x11,	//允许远程控制
+            enableRemote = 0x11,	//允许远程控制
         };
 
         //系统模块设置
@@ -134,7 +134,7 @@ namespace lmComm
             FillThe1st3Byte(cmd);
             cmd[3] = ReadCmd;
             cmd[4] = lmCommProtocol.systemModuleIndex;
-            cmd[5] = 0x00;
+            cmd[5] = (byte)lmSystemParam.deviceModeName;
             cmd[6] = modeIndex;
             cmd[7] = 0x00;
             GenCheckSum(cmd);
@@ -185,11 +185,11 @@ namespace lmComm
             FillThe1st3Byte(cmd);
             cmd[3] = WriteCmd;
             cmd[4] = systemModuleIndex;
-            cmd[5] = 1;
+            cmd[5] = (byte)lmSystemParam.deviceModeSave;
             cmd[6] = GetLowByte(modeIndex);
             cmd[7] = GetHighByte(modeIndex);
             var nameBuffer = lmString2Binary(modeName, OffsetWinceRecName);
-            for (int i = 0; i < nameBuffer.Length && i < 20; i++)
+            for (int i = 0; i < nameBuffer.Length && i < dataLen; i++)
             {
                 cmd[8 + i] = nameBuffer[i];
             }
@@ -256,7 +256,7 @@ namespace lmComm
         /// <param name="deq"></param>
         /// <param name="param"></param>
         /// <param name="value"></param>
-        private static void GetDEQParamValueAndAddress(lmCore.lmDEQ deq, lmDEQParam param, out short value)
+        private static void GetDEQParamValue(lmCore.lmDEQ deq, lmDEQParam param, out short value)
         {
             value = 0;
             switch (param)
@@ -283,7 +283,7 @@ namespace lmComm
         public static byte[] GetWriteDEQParam(int moduleIndex, lmCore.lmDEQ deq, lmDEQParam param)
         {
             short value = 0;
-            GetDEQParamValueAndAddress(deq, param, out value);
+            GetDEQParamValue(deq, param, out value);
             var cmd = new byte[WriteDEQCmdLength];
             FillThe1st3Byte(cmd);
             cmd[3] = WriteCmd;
@@ -358,7 +358,7 @@ namespace lmComm
             FillThe1st3Byte(cmd);
             cmd[3] = ReadCmd;
             cmd[4] = systemModuleIndex;
-            cmd[5] = 0x10;
+            cmd[5] = (byte)lmSystemParam.deviceDataUpload2Pc;
             cmd[6] = (byte)module;
             cmd[7] = 0x00;
             GenCheckSum(cmd);
@@ -379,7 +379,7 @@ namespace lmComm
             cmd[2] = (byte)(cmdLen - 3);
             cmd[3] = WriteCmd;
             cmd[4] = systemModuleIndex;
-            cmd[5] = 0x0F;
+            cmd[5] = (byte)lmSystemParam.pcDataDownload2Device;
             cmd[6] = moduleIndex;
             cmd[7] = 0x00;
             int startIndex = 8;
@@ -508,7 +508,7 @@ namespace lmComm
             FillThe1st3Byte(cmd);
             cmd[3] = WriteCmd;
             cmd[4] = (byte)moduleIndex;
-            cmd[5] = moduleCurrEQIndex(moduleIndex);
+            cmd[5] = GetCurrEQIndexAddr(moduleIndex);
             cmd[6] = GetLowByte((short)(eq.index));
             cmd[7] = GetHighByte((short)(eq.index));
             cmd[8] = GetLowByte((short)(eq.type));
@@ -524,39 +524,39 @@ namespace lmComm
             GenCheckSum(cmd);
             return cmd;
         }
-        private static byte moduleCurrEQIndex(int moduleIndex)
+        private static byte GetCurrEQIndexAddr(int moduleIndex)
         {
-            byte currEQIndex = 0;
+            byte currEQIndexAddr = 0;
             switch (moduleIndex)
             {
                 case (int)lmAllModuleIndex.Music:
-                    currEQIndex = 2;
+                    currEQIndexAddr = 2;
                     break;
                 case (int)lmAllModuleIndex.MIC:
-                    currEQIndex = 2;
+                    currEQIndexAddr = 2;
                     break;
                 case (int)lmAllModuleIndex.MusicDEQ:
-                    currEQIndex = 0;
+                    currEQIndexAddr = 0;
                     break;
                 case (int)lmAllModuleIndex.EchoEffect:
-                    currEQIndex = 11;
+                    currEQIndexAddr = 11;
                     break;
                 case (int)lmAllModuleIndex.MainOutput:
-                    currEQIndex = 28;
+                    currEQIndexAddr = 28;
                     break;
                 case (int)lmAllModuleIndex.AUX1:
-                    currEQIndex = 26;
+                    currEQIndexAddr = 26;
                     break;
                 case (int)lmAllModuleIndex.AUX2:
-                    currEQIndex = 26;
+                    currEQIndexAddr = 26;
                     break;
                 case (int)lmAllModuleIndex.SUROutput:
-                    currEQIndex = 26;
+                    currEQIndexAddr = 26;
                     break;
                 default:
                     throw new Exception("EQ索引不合法,超出范围");
             }
-            return currEQIndex;
+            return currEQIndexAddr;
         }
         #endregion
 
@@ -658,12 +658,11 @@ namespace lmComm
                 {
                     data[i] += offset;
                 }
-                System.Text.Decoder utf8Decode = Encoding.ASCII.GetDecoder();
-                int charCount = utf8Decode.GetCharCount(data, 0, data.Length);
+                System.Text.Decoder asciiDecoder = Encoding.ASCII.GetDecoder();
+                int charCount = asciiDecoder.GetCharCount(data, 0, data.Length);
                 char[] chars = new char[charCount];
-                int charsDecodedCount = utf8Decode.GetChars(data, 0, data.Length, chars, 0);
-                String result = new String(chars);
-                return result;
+                asciiDecoder.GetChars(data, 0, data.Length, chars, 0);
+                return new String(chars);
             }
             else
             {
@@ -673,14 +672,14 @@ namespace lmComm
         }
         private static byte[] GetValidData(byte[] buffer)
         {
-            if (buffer[2] + 3 > buffer.Length || buffer[3] != 0xA0 || buffer[4] != systemModuleIndex)
+            if (buffer[2] + 3 > buffer.Length || buffer[3] != ReadCmd || buffer[4] != systemModuleIndex)
             {
                 return null;
             }
             var completeLength = buffer[2] + 3;
             //报头，识别码，数据长度 + 1
             var startIndex = DATA_START_INDEX;
-            var effectiveDataLen = (int)(completeLength - 1 - startIndex);
+            var effectiveDataLen = completeLength - 1 - startIndex;
             if (effectiveDataLen <= 0)
             {
                 return null;
@@ -691,7 +690,7 @@ namespace lmComm
         }
         public static bool ParseDeviceModeNameData(byte[] buffer, int modeIndex)
         {
-            if (!(modeIndex >= 0 && modeIndex < 15))
+            if (!(modeIndex >= 0 && modeIndex < lmSystemModule.DEVICE_MODE_COUNT))
             {
                 return false;
             }
@@ -753,7 +752,7 @@ namespace lmComm
                 case (int)lmSystemParam.musicInputPort:
                     system._musicInputPort = lmSystemModule.short2Port(data);
                     break;
-                case (int)lmSystemParam.enableRomote:
+                case (int)lmSystemParam.enableRemote:
                     system._isEnableRemote = (data == 0x00 ? false : true);
                     break;
                 case (int)lmSystemParam.musicVolume:
@@ -786,35 +785,35 @@ namespace lmComm
         /// <param name="buffer"></param>
         public static void ParseMainOutputData(byte[] buffer)
         {
-            lmMainOutput obj = lmCore.lmModules.GetInstance().mainOutput;
-            if (buffer.Length < DataLength || buffer[2] + 3 > buffer.Length || buffer[4] != obj.ModuleIndex)
+            lmMainOutput main = lmCore.lmModules.GetInstance().mainOutput;
+            if (buffer.Length < DataLength || buffer[2] + 3 > buffer.Length || buffer[4] != main.ModuleIndex)
             {
                 return;
             }
-            ParseOutputBaseData(buffer, obj);
+            ParseOutputBaseData(buffer, main);
 
             short[] moduleEffectiveData = GetModuleEffectiveData(buffer);
             int i = 16;
-            obj.hpfFreq_ = moduleEffectiveData[i];
-            Console.WriteLine("hpf = {0}", obj._hpfFreq);
+            main.hpfFreq_ = moduleEffectiveData[i];
+            Console.WriteLine("hpf = {0}", main._hpfFreq);
             i = 20;
-            obj.at_ = moduleEffectiveData[i++];
-            obj.rt_ = moduleEffectiveData[i++];
-            obj.al_ = moduleEffectiveData[i++];
-            obj.lr_ = moduleEffectiveData[i++];
-            obj.leftChDelay_ = moduleEffectiveData[i++];
-            obj.rightChDelay_ = moduleEffectiveData[i++];
-            obj._leftChMute = lmUtility.lmUtility.Short2Bool(moduleEffectiveData[i++]);
-            obj._rightChMute = lmUtility.lmUtility.Short2Bool(moduleEffectiveData[i++]);
-            obj.currEQIndex = moduleEffectiveData[i++];
-            obj._isPass = lmUtility.lmUtility.Short2Bool(moduleEffectiveData[i++]);
-            for (int j = 0; j < obj.BandCount; j++)
+            main.at_ = moduleEffectiveData[i++];
+            main.rt_ = moduleEffectiveData[i++];
+            main.al_ = moduleEffectiveData[i++];
+            main.lr_ = moduleEffectiveData[i++];
+            main.leftChDelay_ = moduleEffectiveData[i++];
+            main.rightChDelay_ = moduleEffectiveData[i++];
+            main._leftChMute = lmUtility.lmUtility.Short2Bool(moduleEffectiveData[i++]);
+            main._rightChMute = lmUtility.lmUtility.Short2Bool(moduleEffectiveData[i++]);
+            main.currEQIndex = moduleEffectiveData[i++];
+            main._isPass = lmUtility.lmUtility.Short2Bool(moduleEffectiveData[i++]);
+            for (int j = 0; j < main.BandCount; j++)
             {
-                obj.EQs[j].type = lmUtility.lmUtility.Short2EQType(moduleEffectiveData[i++]);
-                obj.EQs[j].freqIndex = moduleEffectiveData[i++];
-                obj.EQs[j].gainIndex = moduleEffectiveData[i++];
-                obj.EQs[j].QIndex = moduleEffectiveData[i++];
-                obj.EQs[j].SIndex = moduleEffectiveData[i++];
+                main.EQs[j].type = lmUtility.lmUtility.Short2EQType(moduleEffectiveData[i++]);
+                main.EQs[j].freqIndex = moduleEffectiveData[i++];
+                main.EQs[j].gainIndex = moduleEffectiveData[i++];
+                main.EQs[j].QIndex = moduleEffectiveData[i++];
+                main.EQs[j].SIndex = moduleEffectiveData[i++];
             }
         }
         /// <summary>
@@ -823,48 +822,48 @@ namespace lmComm
         /// <param name="buffer"></param>
         public static void ParseSUBOutputData(byte[] buffer)
         {
-            lmSUBOutput obj = lmCore.lmModules.GetInstance().subOutput;
-            if (buffer.Length < DataLength || buffer[2] + 3 > buffer.Length || buffer[4] != obj.ModuleIndex)
+            lmSUBOutput sub = lmCore.lmModules.GetInstance().subOutput;
+            if (buffer.Length < DataLength || buffer[2] + 3 > buffer.Length || buffer[4] != sub.ModuleIndex)
             {
                 return;
             }
             short[] moduleEffectiveData = GetModuleEffectiveData(buffer);
-            int length = 0;
-            obj._musicLevel.sing_ = moduleEffectiveData[length++];
-            obj._musicLevel.disco_ = moduleEffectiveData[length++];
-            obj._musicLevel.singPhase = (moduleEffectiveData[length++] == 0 ? false : true);
-            obj._musicLevel.discoPhase = (moduleEffectiveData[length++] == 0 ? false : true);
-            obj._micLevel.sing_ = moduleEffectiveData[length++];
-            obj._micLevel.disco_ = moduleEffectiveData[length++];
-            obj._micLevel.singPhase = (moduleEffectiveData[length++] == 0 ? false : true);
-            obj._micLevel.discoPhase = (moduleEffectiveData[length++] == 0 ? false : true);
-            obj._hpfType = lmUtility.lmUtility.Short2FilterMode(moduleEffectiveData[length]);
-            length = 10;
-            obj._hpfFreq = moduleEffectiveData[length];
-            length = 12;
-            obj.hpfQ_ = moduleEffectiveData[length];
-            length = 14;
-            obj._lpfType = lmUtility.lmUtility.Short2FilterMode(moduleEffectiveData[length]);
-            length = 16;
-            obj.lpfFreq_ = moduleEffectiveData[length];
-            length = 18;
-            obj.lpfQ_ = moduleEffectiveData[length];
-            length = 20;
-            obj.at_ = moduleEffectiveData[length++];
-            obj.rt_ = moduleEffectiveData[length++];
-            obj.al_ = moduleEffectiveData[length++];
-            obj.lr_ = moduleEffectiveData[length++];
-            obj.delay_ = moduleEffectiveData[length++];
-            obj._mute = lmUtility.lmUtility.Short2Bool(moduleEffectiveData[length++]);
-            obj.currEQIndex_ = moduleEffectiveData[length++];
-            obj._isPass = lmUtility.lmUtility.Short2Bool(moduleEffectiveData[length++]);
-            for (int j = 0; j < obj.BandCount; j++)
+            int word = 0;
+            sub._musicLevel.sing_ = moduleEffectiveData[word++];
+            sub._musicLevel.disco_ = moduleEffectiveData[word++];
+            sub._musicLevel.singPhase = (moduleEffectiveData[word++] == 0 ? false : true);
+            sub._musicLevel.discoPhase = (moduleEffectiveData[word++] == 0 ? false : true);
+            sub._micLevel.sing_ = moduleEffectiveData[word++];
+            sub._micLevel.disco_ = moduleEffectiveData[word++];
+            sub._micLevel.singPhase = (moduleEffectiveData[word++] == 0 ? false : true);
+            sub._micLevel.discoPhase = (moduleEffectiveData[word++] == 0 ? false : true);
+            sub._hpfType = lmUtility.lmUtility.Short2FilterMode(moduleEffectiveData[word]);
+            word = 10;
+            sub._hpfFreq = moduleEffectiveData[word];
+            word = 12;
+            sub.hpfQ_ = moduleEffectiveData[word];
+            word = 14;
+            sub._lpfType = lmUtility.lmUtility.Short2FilterMode(moduleEffectiveData[word]);
+            word = 16;
+            sub.lpfFreq_ = moduleEffectiveData[word];
+            word = 18;
+            sub.lpfQ_ = moduleEffectiveData[word];
+            word = 20;
+            sub.at_ = moduleEffectiveData[word++];
+            sub.rt_ = moduleEffectiveData[word++];
+            sub.al_ = moduleEffectiveData[word++];
+            sub.lr_ = moduleEffectiveData[word++];
+            sub.delay_ = moduleEffectiveData[word++];
+            sub._mute = lmUtility.lmUtility.Short2Bool(moduleEffectiveData[word++]);
+            sub.currEQIndex_ = moduleEffectiveData[word++];
+            sub._isPass = lmUtility.lmUtility.Short2Bool(moduleEffectiveData[word++]);
+            for (int j = 0; j < sub.BandCount; j++)
             {
-                obj.EQs[j].type = lmUtility.lmUtility.Short2EQType(moduleEffectiveData[length++]);
-                obj.EQs[j].freqIndex = moduleEffectiveData[length++];
-                obj.EQs[j].gainIndex = moduleEffectiveData[length++];
-                obj.EQs[j].QIndex = moduleEffectiveData[length++];
-                obj.EQs[j].SIndex = moduleEffectiveData[length++];
+                sub.EQs[j].type = lmUtility.lmUtility.Short2EQType(moduleEffectiveData[word++]);
+                sub.EQs[j].freqIndex = moduleEffectiveData[word++];
+                sub.EQs[j].gainIndex = moduleEffectiveData[word++];
+                sub.EQs[j].QIndex = moduleEffectiveData[word++];
+                sub.EQs[j].SIndex = moduleEffectiveData[word++];
             }
         }
         /// <summary>
@@ -873,32 +872,32 @@ namespace lmComm
         /// <param name="buffer"></param>
         public static void ParseCenterOutputData(byte[] buffer)
         {
-            lmCenterOutput obj = lmCore.lmModules.GetInstance().centerOutput;
-            if (buffer.Length < DataLength || buffer[2] + 3 > buffer.Length || buffer[4] != obj.ModuleIndex)
+            lmCenterOutput center = lmCore.lmModules.GetInstance().centerOutput;
+            if (buffer.Length < DataLength || buffer[2] + 3 > buffer.Length || buffer[4] != center.ModuleIndex)
             {
                 return;
             }
-            ParseOutputBaseData(buffer, obj);
+            ParseOutputBaseData(buffer, center);
 
             short[] moduleEffectiveData = GetModuleEffectiveData(buffer);
             int i = 16;
-            obj.hpfFreq_ = moduleEffectiveData[i];
+            center.hpfFreq_ = moduleEffectiveData[i];
             i = 20;
-            obj.at_ = moduleEffectiveData[i++];
-            obj.rt_ = moduleEffectiveData[i++];
-            obj.al_ = moduleEffectiveData[i++];
-            obj.lr_ = moduleEffectiveData[i++];
-            obj.delay_ = moduleEffectiveData[i++];
-            obj._mute = lmUtility.lmUtility.Short2Bool(moduleEffectiveData[i++]);
-            obj._currEQIndex = moduleEffectiveData[i++];
-            obj._isPass = lmUtility.lmUtility.Short2Bool(moduleEffectiveData[i++]);
-            for (int j = 0; j < obj.BandCount; j++)
+            center.at_ = moduleEffectiveData[i++];
+            center.rt_ = moduleEffectiveData[i++];
+            center.al_ = moduleEffectiveData[i++];
+            center.lr_ = moduleEffectiveData[i++];
+            center.delay_ = moduleEffectiveData[i++];
+            center._mute = lmUtility.lmUtility.Short2Bool(moduleEffectiveData[i++]);
+            center._currEQIndex = moduleEffectiveData[i++];
+            center._isPass = lmUtility.lmUtility.Short2Bool(moduleEffectiveData[i++]);
+            for (int j = 0; j < center.BandCount; j++)
             {
-                obj.EQs[j].type = lmUtility.lmUtility.Short2EQType(moduleEffectiveData[i++]);
-                obj.EQs[j].freqIndex = moduleEffectiveData[i++];
-                obj.EQs[j].gainIndex = moduleEffectiveData[i++];
-                obj.EQs[j].QIndex = moduleEffectiveData[i++];
-                obj.EQs[j].SIndex = moduleEffectiveData[i++];
+                center.EQs[j].type = lmUtility.lmUtility.Short2EQType(moduleEffectiveData[i++]);
+                center.EQs[j].freqIndex = moduleEffectiveData[i++];
+                center.EQs[j].gainIndex = moduleEffectiveData[i++];
+                center.EQs[j].QIndex = moduleEffectiveData[i++];
+                center.EQs[j].SIndex = moduleEffectiveData[i++];
             }
         }
         /// <summary>
@@ -907,34 +906,34 @@ namespace lmComm
         /// <param name="buffer"></param>
         public static void ParseSUROutputData(byte[] buffer)
         {
-            lmSUROutput obj = lmCore.lmModules.GetInstance().surOutput;
-            if (buffer.Length < DataLength || buffer[2] + 3 > buffer.Length || buffer[4] != obj.ModuleIndex)
+            lmSUROutput sur = lmCore.lmModules.GetInstance().surOutput;
+            if (buffer.Length < DataLength || buffer[2] + 3 > buffer.Length || buffer[4] != sur.ModuleIndex)
             {
                 return;
             }
-            ParseOutputBaseData(buffer, obj);
+            ParseOutputBaseData(buffer, sur);
 
             short[] moduleEffectiveData = GetModuleEffectiveData(buffer);
             int i = 16;
-            obj.hpfFreq_ = moduleEffectiveData[i];
+            sur.hpfFreq_ = moduleEffectiveData[i];
             i = 18;
-            obj.at_ = moduleEffectiveData[i++];
-            obj.rt_ = moduleEffectiveData[i++];
-            obj.al_ = moduleEffectiveData[i++];
-            obj.lr_ = moduleEffectiveData[i++];
-            obj.leftChDelay_ = moduleEffectiveData[i++];
-            obj.rightChDelay_ = moduleEffectiveData[i++];
-            obj._leftChMute = lmUtility.lmUtility.Short2Bool(moduleEffectiveData[i++]);
-            obj._rightChMute = lmUtility.lmUtility.Short2Bool(moduleEffectiveData[i++]);
-            obj.currEQIndex = moduleEffectiveData[i++];
-            obj._isPass = lmUtility.lmUtility.Short2Bool(moduleEffectiveData[i++]);
-            for (int j = 0; j < obj.BandCount; j++)
+            sur.at_ = moduleEffectiveData[i++];
+            sur.rt_ = moduleEffectiveData[i++];
+            sur.al_ = moduleEffectiveData[i++];
+            sur.lr_ = moduleEffectiveData[i++];
+            sur.leftChDelay_ = moduleEffectiveData[i++];
+            sur.rightChDelay_ = moduleEffectiveData[i++];
+            sur._leftChMute = lmUtility.lmUtility.Short2Bool(moduleEffectiveData[i++]);
+            sur._rightChMute = lmUtility.lmUtility.Short2Bool(moduleEffectiveData[i++]);
+            sur.currEQIndex = moduleEffectiveData[i++];
+            sur._isPass = lmUtility.lmUtility.Short2Bool(moduleEffectiveData[i++]);
+            for (int j = 0; j < sur.BandCount; j++)
             {
-                obj.EQs[j].type = lmUtility.lmUtility.Short2EQType(moduleEffectiveData[i++]);
-                obj.EQs[j].freqIndex = moduleEffectiveData[i++];
-                obj.EQs[j].gainIndex = moduleEffectiveData[i++];
-                obj.EQs[j].QIndex = moduleEffectiveData[i++];
-                obj.EQs[j].SIndex = moduleEffectiveData[i++];
+                sur.EQs[j].type = lmUtility.lmUtility.Short2EQType(moduleEffectiveData[i++]);
+                sur.EQs[j].freqIndex = moduleEffectiveData[i++];
+                sur.EQs[j].gainIndex = moduleEffectiveData[i++];
+                sur.EQs[j].QIndex = moduleEffectiveData[i++];
+                sur.EQs[j].SIndex = moduleEffectiveData[i++];
             }
         }
         /// <summary>
@@ -1132,26 +1131,26 @@ namespace lmComm
         /// <param name="buffer"></param>
         public static void ParseReverbEffectModuleData(byte[] buffer)
         {
-            lmReverbEffect obj = lmCore.lmModules.GetInstance().reverbEffect;
-            if (buffer.Length < DataLength || buffer[2] + 3 > buffer.Length || buffer[4] != obj.ModuleIndex)
+            lmReverbEffect reverb = lmCore.lmModules.GetInstance().reverbEffect;
+            if (buffer.Length < DataLength || buffer[2] + 3 > buffer.Length || buffer[4] != reverb.ModuleIndex)
             {
                 return;
             }
-            int length = 0;
-            obj._reverbMicLevelPhase = (GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * length++) == 0 ? false : true);
-            obj.reverbMicLevel_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (length++));
-            obj._directMicLevelPhase = (GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * length++) == 0 ? false : true);
-            obj.directMicLevel_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (length++));
-            obj.reverbTime_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (length++));
-            obj.reverbPreDelay_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (length++));
-            obj.reverbMicHPF_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (length++));
-            obj.reverbMicLPF_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (length++));
-            obj._reverbMusicLevelPhase = (GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * length++) == 0 ? false : true);
-            obj.reverbMusicLevel_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (length++));
-            obj.reverbMusicHPF_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (length++));
-            obj.reverbMusicLPF_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (length++));
-            obj.reverbBassDamp_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (length++));
-            obj.reverbTrebleDamp_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (length++));
+            int word = 0;
+            reverb._reverbMicLevelPhase = (GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * word++) == 0 ? false : true);
+            reverb.reverbMicLevel_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (word++));
+            reverb._directMicLevelPhase = (GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * word++) == 0 ? false : true);
+            reverb.directMicLevel_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (word++));
+            reverb.reverbTime_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (word++));
+            reverb.reverbPreDelay_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (word++));
+            reverb.reverbMicHPF_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (word++));
+            reverb.reverbMicLPF_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (word++));
+            reverb._reverbMusicLevelPhase = (GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * word++) == 0 ? false : true);
+            reverb.reverbMusicLevel_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (word++));
+            reverb.reverbMusicHPF_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (word++));
+            reverb.reverbMusicLPF_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (word++));
+            reverb.reverbBassDamp_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (word++));
+            reverb.reverbTrebleDamp_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (word++));
         }
         public static byte[] WriteReverbEffectModuleCmd()
         {
@@ -1186,27 +1185,27 @@ namespace lmComm
             {
                 return;
             }
-            int length = 0;
-            echo._echoLevelPhase = (GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * length++) == 0 ? false : true);
-            echo.echoLevel_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (length++));
-            echo._directLevelPhase = (GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * length++) == 0 ? false : true);
-            echo.directLevel_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (length++));
-            echo.echoHPF_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (length++));
-            echo.echoLPF_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (length++));
-            echo.echoPreDelay_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (length++));
-            echo.echoDelayTime_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (length++));
-            echo.echoRepeat_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (length++));
-            echo.echoRChDelayTime_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (length++));
-            echo.echoRChPreDelay_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (length++));
-            echo.currEQIndex_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (length++));
-            echo._isPass = (GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (length++)) == 0 ? false : true);
+            int word = 0;
+            echo._echoLevelPhase = (GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * word++) == 0 ? false : true);
+            echo.echoLevel_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (word++));
+            echo._directLevelPhase = (GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * word++) == 0 ? false : true);
+            echo.directLevel_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (word++));
+            echo.echoHPF_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (word++));
+            echo.echoLPF_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (word++));
+            echo.echoPreDelay_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (word++));
+            echo.echoDelayTime_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (word++));
+            echo.echoRepeat_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (word++));
+            echo.echoRChDelayTime_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (word++));
+            echo.echoRChPreDelay_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (word++));
+            echo.currEQIndex_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (word++));
+            echo._isPass = (GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (word++)) == 0 ? false : true);
             for (int i = 0; i < echo.BandCount; i++)
             {
-                short type = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (length++));
-                short freqIndex = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (length++));
-                short gainIndex = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (length++));
-                short QIndex = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (length++));
-                short SIndex = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (length++));
+                short type = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (word++));
+                short freqIndex = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (word++));
+                short gainIndex = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (word++));
+                short QIndex = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (word++));
+                short SIndex = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * (word++));
                 echo.EQs[i].type = lmUtility.lmUtility.Short2EQType(type);
                 echo.EQs[i].freqIndex = freqIndex;
                 echo.EQs[i].gainIndex = gainIndex;
@@ -1310,8 +1309,7 @@ namespace lmComm
         }
         public static byte[] WriteMusicDEQModuleCmd()
         {
-            lmDEQBase deq = lmCore.lmModules.GetInstance().musicDEQ;
-            return WriteDEQBaseCmd(deq);
+            return WriteDEQBaseCmd(lmCore.lmModules.GetInstance().musicDEQ);
         }
         public static byte[] WriteDEQBaseCmd(lmDEQBase deq)
         {
@@ -1362,28 +1360,28 @@ namespace lmComm
             {
                 return;
             }
-            int length = 0;
-            mic.hpf_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * length++);
-            mic.fbe_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * length++);
-            mic.currEQIndex_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * length++);
-            mic._isPass = lmUtility.lmUtility.Short2Bool(GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * length++));
+            int word = 0;
+            mic.hpf_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * word++);
+            mic.fbe_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * word++);
+            mic.currEQIndex_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * word++);
+            mic._isPass = lmUtility.lmUtility.Short2Bool(GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * word++));
             for (int i = 0; i < mic.EQCount; i++)
             {
-                short type = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * length++);
-                short freqIndex = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * length++);
-                short gainIndex = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * length++);
-                short QIndex = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * length++);
-                short SIndex = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * length++);
+                short type = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * word++);
+                short freqIndex = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * word++);
+                short gainIndex = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * word++);
+                short QIndex = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * word++);
+                short SIndex = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * word++);
                 mic.EQs[i].type = lmUtility.lmUtility.Short2EQType(type);
                 mic.EQs[i].freqIndex = freqIndex;
                 mic.EQs[i].gainIndex = gainIndex;
                 mic.EQs[i].QIndex = QIndex;
                 mic.EQs[i].SIndex = SIndex;
             }
-            mic.at_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * length++);
-            mic.rt_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * length++);
-            mic.al_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * length++);
-            mic.ratio_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * length++);
+            mic.at_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * word++);
+            mic.rt_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * word++);
+            mic.al_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * word++);
+            mic.ratio_ = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * word++);
         }
         public static byte[] WriteMICModuleCmd()
         {
@@ -1423,23 +1421,23 @@ namespace lmComm
             {
                 return;
             }
-            int length = 0;
-            short workModeValue = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * length++);
-            short workSelectValue = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * length++);
+            int word = 0;
+            short workModeValue = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * word++);
+            short workSelectValue = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * word++);
             music._workMode = lmUtility.lmUtility.Short2WorkMode(workModeValue);
             music._workSelect = lmUtility.lmUtility.Short2WorkSelect(workSelectValue);
             //音乐输入 单次播放的 EQ
-            short currSingEQIndex = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * length++);
-            short singEQIsPass = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * length++);
+            short currSingEQIndex = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * word++);
+            short singEQIsPass = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * word++);
             music.currSingEQIndex_ = currSingEQIndex;
             music._singEQIsPass = lmUtility.lmUtility.Short2Bool(singEQIsPass);
             for (int i = 0; i < music.EQCount; i++)
             {
-                short type = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * length++);
-                short freqIndex = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * length++);
-                short gainIndex = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * length++);
-                short QIndex = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * length++);
-                short SIndex = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * length++);
+                short type = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * word++);
+                short freqIndex = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * word++);
+                short gainIndex = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * word++);
+                short QIndex = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * word++);
+                short SIndex = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * word++);
                 music.singEQs[i].type = lmUtility.lmUtility.Short2EQType(type);
                 music.singEQs[i].freqIndex = freqIndex;
                 music.singEQs[i].gainIndex = gainIndex;
@@ -1450,19 +1448,19 @@ namespace lmComm
             //音乐输入 DEQ 低音 EQ
             //音乐输入 DEQ 带通 EQ
 
-            length += 15;
+            word += 15;
             //连续播放的 EQ
-            short currDiscoEQIndex = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * length++);
-            short discoEQIsPass = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * length++);
+            short currDiscoEQIndex = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * word++);
+            short discoEQIsPass = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * word++);
             music.currDiscoEQIndex_ = currDiscoEQIndex;
             music._discoEQIsPass = lmUtility.lmUtility.Short2Bool(discoEQIsPass);
             for (int i = 0; i < music.EQCount; i++)
             {
-                short type = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * length++);
-                short freqIndex = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * length++);
-                short gainIndex = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * length++);
-                short QIndex = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * length++);
-                short SIndex = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * length++);
+                short type = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * word++);
+                short freqIndex = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * word++);
+                short gainIndex = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * word++);
+                short QIndex = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * word++);
+                short SIndex = GetDoublebyte(buffer, DATA_START_INDEX + DOUBLE_BYTE_SIZE * word++);
                 music.discoEQs[i].type = lmUtility.lmUtility.Short2EQType(type);
                 music.discoEQs[i].freqIndex = freqIndex;
                 music.discoEQs[i].gainIndex = gainIndex;
@@ -1522,10 +1520,10 @@ namespace lmComm
                 {
                     //获取一条字节命令的长度 = 包头（1）+ 识别码（1）+ 数据长度（1）+ 数据
                     int length_ = (buffer_[i + 2] + 3);
-                    //全部的字节长度
-                    int length_1 = i + length_ - 1;
+                    //校验和的位置
+                    int checkSumIndex = i + length_ - 1;
                     //命令中的校验和
-                    byte dataCheckSum = buffer_[length_1];
+                    byte dataCheckSum = buffer_[checkSumIndex];
                     //实际命令的校验和
                     byte[] newbuffer_ = new byte[length_];
                     System.Array.Copy(buffer_, i, newbuffer_, 0, length_);
@@ -1554,8 +1552,8 @@ namespace lmComm
                 if (buffer_[i] == Header && i + 1 < data_length && buffer_[i + 1] == Identity && i + 2 < data_length && i + buffer_[i + 2] + 3 <= data_length)
                 {
                     int length_ = (buffer_[i + 2] + 3);
-                    int length_1 = i + length_ - 1;
-                    byte dataCheckSum = buffer_[length_1];
+                    int checkSumIndex = i + length_ - 1;
+                    byte dataCheckSum = buffer_[checkSumIndex];
                     byte[] newbuffer_ = new byte[length_];
                     System.Array.Copy(buffer_, i, newbuffer_, 0, length_);
                     byte cmdCheckSum = CalcCheckSum(newbuffer_);
@@ -1595,39 +1593,39 @@ namespace lmComm
         }
         public static byte[] GetConnection()
         {
-            byte[] tmp = new byte[DataLength];
-            FillThe1st3Byte(tmp);
-            tmp[3] = 0xA7;
-            tmp[4] = systemModuleIndex;
-            tmp[5] = 0x30;
-            tmp[6] = 0x11;
-            tmp[7] = 0x00;
-            GenCheckSum(tmp);
-            return tmp;
+            byte[] cmd = new byte[DataLength];
+            FillThe1st3Byte(cmd);
+            cmd[3] = WriteCmd;
+            cmd[4] = systemModuleIndex;
+            cmd[5] = (byte)lmSystemParam.connectionStatus;
+            cmd[6] = (byte)lmConnectionFlag.Connect;
+            cmd[7] = 0x00;
+            GenCheckSum(cmd);
+            return cmd;
         }
         public static byte[] GetOnline()
         {
-            byte[] tmp = new byte[DataLength];
-            FillThe1st3Byte(tmp);
-            tmp[3] = 0xA7;
-            tmp[4] = systemModuleIndex;
-            tmp[5] = 0x30;
-            tmp[6] = 0x66;
-            tmp[7] = 0x00;
-            GenCheckSum(tmp);
-            return tmp;
+            byte[] cmd = new byte[DataLength];
+            FillThe1st3Byte(cmd);
+            cmd[3] = WriteCmd;
+            cmd[4] = systemModuleIndex;
+            cmd[5] = (byte)lmSystemParam.connectionStatus;
+            cmd[6] = (byte)lmConnectionFlag.Online;
+            cmd[7] = 0x00;
+            GenCheckSum(cmd);
+            return cmd;
         }
         public static byte[] GetOffline()
         {
-            byte[] tmp = new byte[DataLength];
-            FillThe1st3Byte(tmp);
-            tmp[3] = 0xA7;
-            tmp[4] = systemModuleIndex;
-            tmp[5] = 0x30;
-            tmp[6] = 0xAA;
-            tmp[7] = 0x00;
-            GenCheckSum(tmp);
-            return tmp;
+            byte[] cmd = new byte[DataLength];
+            FillThe1st3Byte(cmd);
+            cmd[3] = WriteCmd;
+            cmd[4] = systemModuleIndex;
+            cmd[5] = (byte)lmSystemParam.connectionStatus;
+            cmd[6] = (byte)lmConnectionFlag.Disconnect;
+            cmd[7] = 0x00;
+            GenCheckSum(cmd);
+            return cmd;
         }
 
 
@@ -1639,7 +1637,7 @@ namespace lmComm
             var data = new byte[dataLength];
             FillThe1st4WriteByte(data);
             data[4] = systemModuleIndex;
-            data[5] = 0x0F;
+            data[5] = (byte)lmSystemParam.pcDataDownload2Device;
             data[6] = moduleIndex;
             data[7] = 0x00;
             var startIndex = 8;
@@ -1682,8 +1680,7 @@ namespace lmComm
                 sum_ += data[i];
             }
             byte low = (byte)(sum_ & 0xFF);
-            byte retVal = (byte)(low ^ data[1]);
-            return retVal;
+            return (byte)(low ^ data[1]);
         }
         /// <summary>
         /// 填充数据 bytes[index] = value 低位 bytes[index + 1] = value 高位
@@ -1720,18 +1717,17 @@ namespace lmComm
         /// <param name="length"></param>
         private static void Send0BufferData2List(List<short> datas, int length)
         {
-            var tmp = new short[length];
-            datas.AddRange(tmp);
+            datas.AddRange(new short[length]);
         }
         private static short[] GetModuleEffectiveData(byte[] buffer)
         {
             //略过报头 识别码 数据长度 模块标识符 最后的校验和一共 6 个字节
-            List<short> tmp = new List<short>();
+            List<short> words = new List<short>();
             for (int i = DATA_START_INDEX; i < buffer.Length - 2; i += 2)
             {
-                tmp.Add(GetDoublebyte(buffer, i));
+                words.Add(GetDoublebyte(buffer, i));
             }
-            return tmp.ToArray();
+            return words.ToArray();
         }
         private static List<byte> ShortData2Bytes(List<short> datas)
         {
@@ -1774,9 +1770,9 @@ namespace lmComm
         public static short Bool2Short(bool value)
         {
             if (!value)
-                return (short)0;
+                return 0;
             else
-                return (short)1;
+                return 1;
         }
         #endregion
         #region music中设置 workMode 和 workSelect 的相关的类型
@@ -1841,7 +1837,7 @@ namespace lmComm
             al = 0x0A,
             dr = 0x0B,
         }
-        #endregion lmOutput
+        #endregion
 
         public enum lmOutputBaseParam
         {

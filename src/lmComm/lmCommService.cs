@@ -56,7 +56,7 @@ namespace lmComm
             lmCommProtocol.lmSystemParam.effectMaxVolume, lmCommProtocol.lmSystemParam.effectStartVolume,
             lmCommProtocol.lmSystemParam.musicVolume, lmCommProtocol.lmSystemParam.micVolume,
             lmCommProtocol.lmSystemParam.effectVolume, lmCommProtocol.lmSystemParam.authorityUser,
-            lmCommProtocol.lmSystemParam.autoLockKeyboard, lmCommProtocol.lmSystemParam.enableRomote,
+            lmCommProtocol.lmSystemParam.autoLockKeyboard, lmCommProtocol.lmSystemParam.enableRemote,
             lmCommProtocol.lmSystemParam.deviceId,
         };
         #endregion
