@@ -58,8 +58,8 @@ namespace lmCore
         #endregion
 	    #region MusicDEQ
                     
-	    public const string CurrSingDEQIndexAttr = "Sing DEQ index";
-	    public const string CurrDiscoDEQIndexAttr = "Disco DEQ index";
+	    public const string SingDEQIndex = "Sing DEQ index";
+	    public const string DiscoDEQIndex = "Disco DEQ index";
 	    public const string SingDEQGroup = "Sing DEQ group";
 	    public const string DiscoDEQGroup = "Disco DEQ group";
 	    public const string DEQIsPass = "DEQ Is pass";
@@ -148,7 +148,7 @@ namespace lmCore
         public const string AL                          = "Attack Level";
         public const string LR                          = "Ratio";
 	    #endregion
-	    #region AUX
+	    #region Output
         public const string LCHDelay                = "L CH Delay";
         public const string RCHDelay                = "R CH Delay";
         public const string LCHMute                 = "L CH Mute";
@@ -355,12 +355,12 @@ namespace lmCore
             dataNode.SetAttribute(nameAttr, name);
             dataNode.SetAttribute(valueAttr, Bool2String(flag));
         }
-        static void AppendDataNode(XmlDocument xmldoc, XmlNode parentNode, string name, object obj)
+        static void AppendDataNode(XmlDocument xmldoc, XmlNode parentNode, string name, object enumValue)
         {
             var dataNode = xmldoc.CreateElement(dataNodeName);
             parentNode.AppendChild(dataNode);
             dataNode.SetAttribute(nameAttr, name);
-            dataNode.SetAttribute(valueAttr, ((int)obj).ToString());
+            dataNode.SetAttribute(valueAttr, ((int)enumValue).ToString());
         }
         static string Bool2String(bool value)
         {
@@ -493,7 +493,7 @@ namespace lmCore
         }
         static bool ParseMusicEQsNode(XmlElement EQsEle)
         {
-            lmMusicModule music = (lmMusicModule)modules.music;
+            lmMusicModule music = modules.music;
             try
             {
                 var name = EQsEle.GetAttribute(nameAttr);
@@ -512,7 +512,7 @@ namespace lmCore
         }
         static bool ParseMusicDataNode(XmlElement dataEle)
         {
-            var music = (lmMusicModule)modules.music;
+            var music = modules.music;
             try
             {
                 var name = dataEle.GetAttribute(nameAttr);
@@ -613,10 +613,10 @@ namespace lmCore
 
         #region - MusicDEQ.
 
-        static void AppendDEQs2DEQsNode(XmlDocument xmldoc, XmlNode moduleNode, lmDEQ DEQ)
+        static void AppendDEQs2DEQsNode(XmlDocument xmldoc, XmlNode DEQsNode, lmDEQ DEQ)
         {
             var DEQNode = xmldoc.CreateElement(DEQNodeName);
-            moduleNode.AppendChild(DEQNode);
+            DEQsNode.AppendChild(DEQNode);
 
             DEQNode.SetAttribute(indexAttr, DEQ.index.ToString());
 
@@ -646,18 +646,17 @@ namespace lmCore
         {
             var moduleNode = AppendModuleNode(xmldoc, modulesNode, moduleName);
 
-            AppendDataNode(xmldoc, moduleNode, CurrSingDEQIndexAttr, DEQ.currSingEQIndex);
+            AppendDataNode(xmldoc, moduleNode, SingDEQIndex, DEQ.currSingEQIndex);
             AppendDEQs(xmldoc, moduleNode, SingDEQGroup, DEQ.singDEQs);
 
-            AppendDataNode(xmldoc, moduleNode, CurrDiscoDEQIndexAttr, DEQ.currDiscoEQIndex);
+            AppendDataNode(xmldoc, moduleNode, DiscoDEQIndex, DEQ.currDiscoEQIndex);
             AppendDEQs(xmldoc, moduleNode, DiscoDEQGroup, DEQ.discoDEQs);
         }
         static bool ParseDEQNode(XmlElement DEQNode, lmDEQBase DEQ, string moduleName)
         {
             try
             {
-                var moduleNodeName = DEQNode.GetAttribute(moduleNameAttr);
-                if (moduleNodeName == moduleName)
+                if (DEQNode.GetAttribute(moduleNameAttr) == moduleName)
                 {
                     foreach (XmlElement node in DEQNode.ChildNodes)
                     {
@@ -682,11 +681,11 @@ namespace lmCore
             {
                 var name = dataEle.GetAttribute(nameAttr);
                 var value = short.Parse(dataEle.GetAttribute(valueAttr));
-                if (name == CurrSingDEQIndexAttr)
+                if (name == SingDEQIndex)
                 {
                     DEQ.currSingEQIndex = value;
                 }
-                else if (name == CurrDiscoDEQIndexAttr)
+                else if (name == DiscoDEQIndex)
                 {
                     DEQ.currDiscoEQIndex = value;
                 }
@@ -776,10 +775,10 @@ namespace lmCore
             var musicDEQ = modules.musicDEQ;
             AppendDEQNode(xmldoc, modulesNode, musicDEQ, MusicDEQModuleName);
         }
-        static bool ParseMusicDEQNode(XmlElement micNode)
+        static bool ParseMusicDEQNode(XmlElement musicDEQNode)
         {
             lmMusicDEQModule musicDEQ = modules.musicDEQ;
-            return ParseDEQNode(micNode, musicDEQ, MusicDEQModuleName);
+            return ParseDEQNode(musicDEQNode, musicDEQ, MusicDEQModuleName);
         }
 
         #endregion
@@ -1175,7 +1174,7 @@ namespace lmCore
             return true;
         }
 
-        static bool ParseAUXtNode(XmlElement AUXEle, lmAUX aux)
+        static bool ParseAUXNode(XmlElement AUXEle, lmAUX aux)
         {
             ParseOutputBaseNode(AUXEle, aux);
 
