@@ -14,22 +14,22 @@ namespace lmCore
         public short at
         {
             get { return _at; }
-            set { _at = lmUtility.lmUtility.ConstrainValue(value, 0, 15); }
+            set { _at = lmUtility.lmUtility.ConstrainValue(value, 0, MaxAT); }
         }
         public short rt
         {
             get { return _rt; }
-            set { _rt = lmUtility.lmUtility.ConstrainValue(value, 0, 7); }
+            set { _rt = lmUtility.lmUtility.ConstrainValue(value, 0, MaxRT); }
         }
         public short al
         {
             get { return _al; }
-            set { _al = lmUtility.lmUtility.ConstrainValue(value, 0, 34); }
+            set { _al = lmUtility.lmUtility.ConstrainValue(value, 0, MaxAL); }
         }
         public short ratio
         {
             get { return _ratio; }
-            set { _ratio = lmUtility.lmUtility.ConstrainValue(value, 0, 40); }
+            set { _ratio = lmUtility.lmUtility.ConstrainValue(value, 0, MaxRATIO); }
         }
     }
 }

@@ -21,7 +21,7 @@ namespace lmCore
         public const float MaxHPFFreq = 303f;
         public const float MinLPFFreq = 18f;
         public const float MaxLPFFreq = 303f;
-        public const float MinFQ = 1.5f;
+        public const float MaxFQ = 1.5f;
 
         // Index Constants
         public const int HPF_INDEX = 0;
@@ -73,7 +73,7 @@ namespace lmCore
         /// <summary>
         /// Type of mode current output is processing audio in
         /// </summary>
-        public lmMode _lm;
+        public lmMode _mode;
 
         #endregion
 
@@ -160,7 +160,7 @@ namespace lmCore
 
             for (int i = 0; i < lmEQData.eq_QValues.Length; i++)
             {
-                if (lmEQData.eq_QValues[i] > MinFQ) { break; }
+                if (lmEQData.eq_QValues[i] > MaxFQ) { break; }
 
                 string qValue = String.Format("{0:0.00}", lmEQData.eq_QValues[i]);
                 t_qvalues.Add(qValue);
@@ -715,10 +715,10 @@ namespace lmCore
 
         #region Misc Accessors
 
-        public lmMode lm
+        public lmMode mode
         {
-            get { return _lm; }
-            set { _lm = value; }
+            get { return _mode; }
+            set { _mode = value; }
         }
 
         #endregion

@@ -76,8 +76,8 @@ namespace lmCore {
 		/// LPF_INDEX.
 		/// </summary>
 		public lmFPoint[] _FilterPoints = new lmFPoint[] {
-			new lmFPoint(lmFPointType.Highpass,1000),
-			new lmFPoint(lmFPointType.Lowpass,5990,22000),
+			new lmFPoint(lmFPointType.Highpass,MaxHPFFreq),
+			new lmFPoint(lmFPointType.Lowpass,MinLPFFreq,MaxLPFFreq),
 		};
 
 		/// <summary>
@@ -104,16 +104,14 @@ namespace lmCore {
 				if (lmEQData.eq_frequencies[j] > MaxHPFFreq) {
 					break;
 				}
-				string str1 = string.Format("{0:0.0}Hz", lmEQData.eq_frequencies[j]);
-				hpftemp.Add(str1);
+				hpftemp.Add(string.Format("{0:0.0}Hz", lmEQData.eq_frequencies[j]));
 			}
 
 			EFFECT_HPFFreqs = hpftemp.ToArray();
 			List<string> lpftemp = new List<string>();
 			for (int n = 0; n < lmEQData.eq_frequencies.Length-1; n++) {
 				if (lmEQData.eq_frequencies[n] >= MinLPFFreq) {
-					string str1 = string.Format("{0:0.0}Hz", lmEQData.eq_frequencies[n]);
-					lpftemp.Add(str1);
+					lpftemp.Add(string.Format("{0:0.0}Hz", lmEQData.eq_frequencies[n]));
 				}
 			}
 			lpftemp.Add("Off");
@@ -131,8 +129,8 @@ namespace lmCore {
 				EQs[i].index = i;
 				EQs[i].freq = frequencies[i];
 			}
-			_FilterPoints[0].EQ.freqIndex = 0;//HPF
-			_FilterPoints[1].EQ.freqIndex = lpfIndexOffset;//LPF
+			_FilterPoints[HPF_INDEX].EQ.freqIndex = 0;
+			_FilterPoints[LPF_INDEX].EQ.freqIndex = lpfIndexOffset;
 		}
 		/// <summary>
 		/// LPF.Value = LPF.Index + lpfIndexOffset
@@ -207,18 +205,18 @@ namespace lmCore {
 		}
 		public short _echoHPF {
 			get {
-				return _FilterPoints[0].EQ.freqIndex;
+				return _FilterPoints[HPF_INDEX].EQ.freqIndex;
 			}
 			set {
-				_FilterPoints[0].EQ.freqIndex = value;
+				_FilterPoints[HPF_INDEX].EQ.freqIndex = value;
 			}
 		}
 		public short _echoLPF {
 			get {
-				return (short) (_FilterPoints[1].EQ.freqIndex-lpfIndexOffset);
+				return (short) (_FilterPoints[LPF_INDEX].EQ.freqIndex-lpfIndexOffset);
 			}
 			set {
-				_FilterPoints[1].EQ.freqIndex = (short) (value + lpfIndexOffset);
+				_FilterPoints[LPF_INDEX].EQ.freqIndex = (short) (value + lpfIndexOffset);
 			}
 		}
 		public short echoHPF {
@@ -302,7 +300,7 @@ namespace lmCore {
 		public short echoLevel_ {
 			set {
 				value = lmUtility.lmUtility.ConstrainValue(value,
-						(short)0, (short)MAX_LEVEL);
+						0, MAX_LEVEL);
 				_echoLevel = value;
 			}
 		}
@@ -310,14 +308,14 @@ namespace lmCore {
 		public short directLevel_ {
 			set {
 				value = lmUtility.lmUtility.ConstrainValue(value,
-						(short)0, (short)MAX_LEVEL);
+						0, MAX_LEVEL);
 				_directLevel = value;
 			}
 		}
 		public short echoHPF_ {
 			set {
 				value = lmUtility.lmUtility.ConstrainValue(value,
-						(short)0, (short)MAX_HPF);
+						0, MAX_HPF);
 				_echoHPF = value;
 			}
 		}
@@ -329,7 +327,7 @@ namespace lmCore {
 		public short echoLPF_ {
 			set {
 				value = lmUtility.lmUtility.ConstrainValue(value,
-						(short)0, (short)MAX_LPF);
+						0, MAX_LPF);
 				_echoLPF = value;
 			}
 		}
@@ -340,7 +338,7 @@ namespace lmCore {
 		public short echoPreDelay_ {
 			set {
 				value = lmUtility.lmUtility.ConstrainValue(value,
-						(short)0, (short)MAX_DELAY);
+						0, MAX_DELAY);
 				_echoPreDelay = value;
 			}
 		}
@@ -348,14 +346,14 @@ namespace lmCore {
 		public short echoDelayTime_ {
 			set {
 				value = lmUtility.lmUtility.ConstrainValue(value,
-						(short)0, (short)MAX_DELAY);
+						0, MAX_DELAY);
 				_echoDelayTime = value;
 			}
 		}
 		public short echoRepeat_ {
 			set {
 				value = lmUtility.lmUtility.ConstrainValue(value,
-						(short)0, (short)MAX_REPEAT);
+						0, MAX_REPEAT);
 				_echoRepeat = value;
 			}
 		}
@@ -363,14 +361,14 @@ namespace lmCore {
 		public short echoRChDelayTime_ {
 			set {
 				value = lmUtility.lmUtility.ConstrainValue(value,
-						(short)0, (short)MAX_R_CH_DELAY);
+						0, MAX_R_CH_DELAY);
 				_echoRChDelayTime = value;
 			}
 		}
 		public short echoRChPreDelay_ {
 			set {
 				value = lmUtility.lmUtility.ConstrainValue(value,
-						(short)0, (short)MAX_R_CH_PRE_DELAY);
+						0, MAX_R_CH_PRE_DELAY);
 				_echoRChPreDelay = value;
 			}
 		}

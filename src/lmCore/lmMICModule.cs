@@ -1,7 +1,7 @@
 /*
  * Holds the microphone section: a fifteen-band EQ, one high-pass filter point, feedback and mute
  * levels, and a compressor. The static constructor builds the list of HPF choices once. Each
- * instance keeps the HPF as a frequency index inside _FilterPoints[0]. Setters without an
+ * instance keeps the HPF as a frequency index inside _FilterPoints[HPF_INDEX]. Setters without an
  * underscore send hpf, fbe, the compressor fields and the pass flag to the device through commSvc,
  * while the underscore setters clamp to each range and only store. Neither mute setter sends
  * anything.
@@ -56,7 +56,7 @@ namespace lmCore {
 		/// EQ.freqIndex.
 		/// </summary>
 		public lmFPoint[] _FilterPoints = new lmFPoint[] {
-			new lmFPoint(lmFPointType.Highpass, 303F),
+			new lmFPoint(lmFPointType.Highpass, MaxHPFFreq),
 		};
 		/// <summary>
 		/// HPF freq of mic mode
@@ -70,16 +70,15 @@ namespace lmCore {
 		/// value above the limit, which assumes the array is in ascending order.
 		/// </summary>
 		static lmMICModule() {
-			List<string> temp = new List<string>();
-			temp.Add("Off");
+			List<string> hpfFreqs = new List<string>();
+			hpfFreqs.Add("Off");
 			for (int k = 0; k < lmEQData.eq_frequencies.Length; k++) {
 				if (lmEQData.eq_frequencies[k] > MaxHPFFreq) {
 					break;
 				}
-				string str1 = string.Format("{0:0.0}Hz", lmEQData.eq_frequencies[k]);
-				temp.Add(str1);
+				hpfFreqs.Add(string.Format("{0:0.0}Hz", lmEQData.eq_frequencies[k]));
 			}
-			MIC_HPFFreqs = temp.ToArray();
+			MIC_HPFFreqs = hpfFreqs.ToArray();
 		}
 
 		public static readonly string[] MIC_FBEs = {
@@ -112,7 +111,7 @@ namespace lmCore {
 			}
 			// The high-pass starts at frequency index 50, inside the 0..143 range that hpf_
 			// accepts.
-			_FilterPoints[0].EQ.freqIndex = 50;
+			_FilterPoints[HPF_INDEX].EQ.freqIndex = 50;
 		}
 		public lmFPoint[] FilterPoints {
 			get {
@@ -157,10 +156,10 @@ namespace lmCore {
 		/// </summary>
 		public short _hpf {
 			get {
-				return _FilterPoints[0].EQ.freqIndex;
+				return _FilterPoints[HPF_INDEX].EQ.freqIndex;
 			}
 			set {
-				_FilterPoints[0].EQ.freqIndex = value;
+				_FilterPoints[HPF_INDEX].EQ.freqIndex = value;
 			}
 		}
 
@@ -202,7 +201,7 @@ namespace lmCore {
 		public short hpf_ {
 			set {
 				value = lmUtility.lmUtility.ConstrainValue(value,
-						(short)0, MAX_HPF);
+						0, MAX_HPF);
 				_hpf = value;
 			}
 		}
@@ -233,7 +232,7 @@ namespace lmCore {
 			}
 		}
 		/// <summary>
-		/// at_, rt_, al_ and ratio_ write the compressor with no range check and no device update.
+		/// at_, rt_, al_ and ratio_ write the compressor, which clamps them, with no device update.
 		/// The plain properties below write the same fields and then send the stored value.
 		/// </summary>
 		public short at_ {

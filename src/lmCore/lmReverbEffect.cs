@@ -213,7 +213,7 @@ namespace lmCore {
 		public short reverbMicLevel_ {
 			set {
 				value = lmUtility.lmUtility.ConstrainValue(value,
-						(short)0, (short)MAX_LEVEL);
+						0, MAX_LEVEL);
 				_reverbMicLevel = value;
 			}
 		}
@@ -221,7 +221,7 @@ namespace lmCore {
 		public short directMicLevel_ {
 			set {
 				value = lmUtility.lmUtility.ConstrainValue(value,
-						(short)0, (short)MAX_LEVEL);
+						0, MAX_LEVEL);
 				_directMicLevel = value;
 			}
 		}
@@ -232,7 +232,7 @@ namespace lmCore {
 		public short reverbTime_ {
 			set {
 				value = lmUtility.lmUtility.ConstrainValue(value,
-						(short)0, (short)MAX_REVERB_TIME);
+						0, MAX_REVERB_TIME);
 				_reverbTime = value;
 			}
 		}
@@ -244,7 +244,7 @@ namespace lmCore {
 		public short reverbPreDelay_ {
 			set {
 				value = lmUtility.lmUtility.ConstrainValue(value,
-						(short)0, (short)MAX_REVERB_PRE_TIME);
+						0, MAX_REVERB_PRE_TIME);
 				_reverbPreDelay = value;
 			}
 		}
@@ -255,7 +255,7 @@ namespace lmCore {
 		public short reverbMicHPF_ {
 			set {
 				value = lmUtility.lmUtility.ConstrainValue(value,
-						(short)0, (short)MAX_HPF);
+						0, MAX_HPF);
 				_reverbMicHPF = value;
 			}
 		}
@@ -263,7 +263,7 @@ namespace lmCore {
 		public short reverbMicLPF_ {
 			set {
 				value = lmUtility.lmUtility.ConstrainValue(value,
-						(short)0, (short)MAX_LPF);
+						0, MAX_LPF);
 				_reverbMicLPF = value;
 			}
 		}
@@ -271,14 +271,14 @@ namespace lmCore {
 		public short reverbMusicLevel_ {
 			set {
 				value = lmUtility.lmUtility.ConstrainValue(value,
-						(short)0, (short)MAX_LEVEL);
+						0, MAX_LEVEL);
 				_reverbMusicLevel = value;
 			}
 		}
 		public short reverbMusicHPF_ {
 			set {
 				value = lmUtility.lmUtility.ConstrainValue(value,
-						(short)0, (short)MAX_HPF);
+						0, MAX_HPF);
 				_reverbMusicHPF = value;
 			}
 		}
@@ -286,7 +286,7 @@ namespace lmCore {
 		public short reverbMusicLPF_ {
 			set {
 				value = lmUtility.lmUtility.ConstrainValue(value,
-						(short)0, (short)MAX_LPF);
+						0, MAX_LPF);
 				_reverbMusicLPF = value;
 			}
 		}
@@ -298,7 +298,7 @@ namespace lmCore {
 		public short reverbTrebleDamp_ {
 			set {
 				value = lmUtility.lmUtility.ConstrainValue(value,
-						(short)0, (short)MAX_DAMP);
+						0, MAX_DAMP);
 				_reverbTrebleDamp = value;
 			}
 		}
@@ -306,7 +306,7 @@ namespace lmCore {
 		public short reverbBassDamp_ {
 			set {
 				value = lmUtility.lmUtility.ConstrainValue(value,
-						(short)0, (short)MAX_DAMP);
+						0, MAX_DAMP);
 				_reverbBassDamp = value;
 			}
 		}

@@ -195,10 +195,10 @@ namespace lmEQ
         }
 
         /// <summary>
-        /// 取中心频率的有效值。
+        /// 取滤波器频率的有效值。
         /// </summary>
-        /// <param name="f">当前中心频率。</param>
-        /// <returns>有效的中心频率值</returns>
+        /// <param name="f">当前滤波器频率。</param>
+        /// <returns>有效的滤波器频率值</returns>
         public static float ConstrainFilterFreq(float f)
         {
             if(f < minFilterFreq)
@@ -407,17 +407,17 @@ namespace lmEQ
                     break;
             }
 
-            double a0 = (double)eq.a0;
-            double a1 = (double)eq.a1;
-            double a2 = (double)eq.a2;
-            double b0 = (double)eq.b0;
-            double b1 = (double)eq.b1;
-            double b2 = (double)eq.b2;
+            double a0 = eq.a0;
+            double a1 = eq.a1;
+            double a2 = eq.a2;
+            double b0 = eq.b0;
+            double b1 = eq.b1;
+            double b2 = eq.b2;
             double g4 = (a0 + a1 + a2) * (a0 + a1 + a2);
             double h4 = (b0 + b1 + b2) * (b0 + b1 + b2);
             double g3 = a1 * (a0 + a2) + 4.0 * a0 * a2;
             double h3 = b1 * (b0 + b2) + 4.0 * b0 * b2;
-            double f_slot_length = Math.PI / (double)EQ_LINE_POINT_NUM;
+            double f_slot_length = Math.PI / EQ_LINE_POINT_NUM;
             int index = 512;
             double index2 = 256.0;
             float endGain = -12;
@@ -466,7 +466,7 @@ namespace lmEQ
                         }
                         else
                         {
-                            w = ((index1 - (double)index) / (index - index2) * index + (double)index) * f_slot_length;
+                            w = ((index1 - index) / (index - index2) * index + index) * f_slot_length;
                         }
                     }
 
@@ -583,7 +583,7 @@ namespace lmEQ
                 }
             }
 
-            float newfreq_p = (float)((Math.Log10((double)fpt.EQ.freq) - 1.0) / EQFreqRange);
+            float newfreq_p = (float)((Math.Log10(fpt.EQ.freq) - 1.0) / EQFreqRange);
             pt_num = (int)(newfreq_p * EQ_LINE_POINT_NUM);
             start_index = 512;
             for(x = pt_num; x >= 0; --x)
@@ -661,21 +661,21 @@ namespace lmEQ
                 default:
                     break;
             }
-            double a0 = (double)eq.a0;
-            double a1 = (double)eq.a1;
-            double a2 = (double)eq.a2;
-            double b0 = (double)eq.b0;
-            double b1 = (double)eq.b1;
-            double b2 = (double)eq.b2;
+            double a0 = eq.a0;
+            double a1 = eq.a1;
+            double a2 = eq.a2;
+            double b0 = eq.b0;
+            double b1 = eq.b1;
+            double b2 = eq.b2;
 
             double g4 = (a0 + a1 + a2) * (a0 + a1 + a2);
             double h4 = (b0 + b1 + b2) * (b0 + b1 + b2);
             double g3 = a1 * (a0 + a2) + 4.0 * a0 * a2;
             double h3 = b1 * (b0 + b2) + 4.0 * b0 * b2;
-            double f_slot_length = Math.PI / (double)EQ_LINE_POINT_NUM;
+            double f_slot_length = Math.PI / EQ_LINE_POINT_NUM;
             double index;
 
-            if((int)eq_type == 0)
+            if(eq_type == lmEQType.Peaking)
             {
                 for(x = 0; x <= EQ_LINE_POINT_NUM; x++)
                 {
@@ -765,7 +765,7 @@ namespace lmEQ
                 }
             }
 
-            float newfreq_p = (float)((Math.Log10((double)eq_pt.EQ.freq) - 1.0) / EQFreqRange);
+            float newfreq_p = (float)((Math.Log10(eq_pt.EQ.freq) - 1.0) / EQFreqRange);
             pt_num = (int)(newfreq_p * EQ_LINE_POINT_NUM);
             start_index = 512;
             for(x = pt_num; x >= 0; --x)

@@ -87,7 +87,7 @@ namespace renbeRen.lmUI
 		public void ModeChanged(Object sender, EventArgs e)
 		{
 			ModeSelectEventArgs je = e as ModeSelectEventArgs;
-			_output.lm = je.mode;
+			_output.mode = je.mode;
 		}
 
 		public void SliderValueChanged(Object sender, EventArgs e)
