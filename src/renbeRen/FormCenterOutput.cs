@@ -1,5 +1,5 @@
 /*
- * Presents and edits the center output. One level control and the embedded 7-band EQ form are
+ * Presents and edits the center output. One level control and the embedded EQ form are
  * bound to the centerOutput module, and the delay, mute, work option and high-pass frequency
  * controls write into that module and the music module. The HPF frequency is kept in step both
  * ways with the EQ panel given to RegisterFilterChangedHandler. A slider move updates the module
@@ -154,7 +154,7 @@ namespace renbeRen
         {
             if (EQPanel != null && sender.Equals(lmSliderFreq1))
             {
-                EQPanel.ActiveFilter(0);
+                EQPanel.ActiveFilter(lmCore.lmOutputBase.HPF_INDEX);
             }
         }
 
@@ -281,7 +281,7 @@ namespace renbeRen
         /// </summary>
         public int activeFilterIndex
         {
-            get { return 0; }
+            get { return lmCore.lmOutputBase.HPF_INDEX; }
         }
 
 

@@ -160,7 +160,7 @@ namespace renbeRen
         {
             if (this.EQPanel != null)
             {
-                this.EQPanel.ActiveFilter(0);
+                this.EQPanel.ActiveFilter(lmMICModule.HPF_INDEX);
             }
         }
 
@@ -174,7 +174,7 @@ namespace renbeRen
             if (Object.Equals(sender, this.lmSliderFreq))
             {
                 lmSliderFreq.Focused = true;
-                this.activeFilterIndex = 0;
+                this.activeFilterIndex = lmMICModule.HPF_INDEX;
                 micModule.hpf = (short)lmSliderFreq.currIndex;
                 // The filter point is moved to the new frequency before the panel is redrawn, so
                 // the display shows the new hpf.
@@ -275,8 +275,7 @@ namespace renbeRen
         public void EQOptionChanged(object sender, EventArgs e)
         {
             EQOptionEventArgs arg = e as EQOptionEventArgs;
-            lmEQOptions op = arg.option;
-            switch (op)
+            switch (arg.option)
             {
                 case lmEQOptions.EQReset:
                     ResetEQ();
@@ -378,10 +377,8 @@ namespace renbeRen
             // into both the slider and hpf, and makes filter 0 active.
             FilterChangedEventArgs arg = e as FilterChangedEventArgs;
             lmSliderFreq.Focused = true;
-            this.activeFilterIndex = 0;
-            float fk = arg._fPoint.EQ.freq;
-            int ki = arg._fPoint.EQ.freqIndex;
-            lmSliderFreq.currIndex = ki;
+            this.activeFilterIndex = lmMICModule.HPF_INDEX;
+            lmSliderFreq.currIndex = arg._fPoint.EQ.freqIndex;
             micModule.hpf = arg._fPoint.EQ.freqIndex;                  
         }
 

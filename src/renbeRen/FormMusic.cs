@@ -55,7 +55,7 @@ namespace renbeRen
         {
             this.InitEQs();
             base.InitEQParams();
-            ActiveEQParam((int)this.musicModule.currEQIndex);
+            ActiveEQParam(this.musicModule.currEQIndex);
 
             UpdateEQOption();
 
@@ -177,7 +177,7 @@ namespace renbeRen
         protected override void InitEQParams()
         {
             EQParams = new lmEQParam[EQNum];
-            for (int i = 0; i < EQNum; i++) //添加9个EQParam
+            for (int i = 0; i < EQNum; i++) //添加 EQNum 个EQParam
             {
                 EQParams[i] = new lmEQParam();
                 Point pt = new Point(this.lmEQParamLabel.Location.X + this.lmEQParamLabel.Size.Width + i * (EQParams[i].Width + 6), this.lmEQParamLabel.Location.Y - 7);

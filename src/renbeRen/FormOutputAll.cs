@@ -1,6 +1,6 @@
 /*
  * Edits one output channel's high-pass frequency index, left and right delay and mute, and the
- * shared music module's work mode and style. The constructor builds an embedded seven-band EQ form
+ * shared music module's work mode and style. The constructor builds an embedded EQ form
  * and binds the level control to the output object. On Load, the form docks the EQ form into
  * panel1, wires the slider, checkbox and option handlers, then pushes model values into the
  * controls and applies language text. After an EQ panel is registered, the two stay in step:
@@ -18,8 +18,6 @@ namespace renbeRen
     using System;
     using System.ComponentModel;
     using System.Drawing;
-    using System.Resources;
-    using System.Runtime.CompilerServices;
     using System.Windows.Forms;
 
     public class FormOutput : Form
@@ -69,7 +67,7 @@ namespace renbeRen
             this.lmSliderFreq1.BindingList(lmOutputBase.OUTPUT_HPFFreqs);
         }
 
-        private void FormMainOutput_Load(object sender, EventArgs e)
+        private void FormOutput_Load(object sender, EventArgs e)
         {
             this.EQForm.FormBorderStyle = FormBorderStyle.None;
             // A Form must have TopLevel set to false before it can be added to another control's
@@ -148,7 +146,7 @@ namespace renbeRen
         {
             if ((this.EQPanel != null) && sender.Equals(this.lmSliderFreq1))
             {
-                this.EQPanel.ActiveFilter(0);
+                this.EQPanel.ActiveFilter(lmOutputBase.HPF_INDEX);
             }
         }
 
@@ -299,7 +297,7 @@ namespace renbeRen
         {
             get
             {
-                return 0;
+                return lmOutputBase.HPF_INDEX;
             }
         }
 
@@ -336,15 +334,15 @@ namespace renbeRen
             
             this.panel1.BackColor = Color.Transparent;
             this.panel1.Controls.Add(outputOption);
-            this.panel1.Location = new Point(0x26e, 4);
+            this.panel1.Location = new Point(622, 4);
             this.panel1.Name = "panel1";
-            this.panel1.Size = new Size(0x1b4, 0xfc);
+            this.panel1.Size = new Size(436, 252);
             this.panel1.TabIndex = 3;
 
             this.audioRTAPanel.BackColor = Color.Transparent;
-            this.audioRTAPanel.Location = new Point(0x428, 0xe4);
+            this.audioRTAPanel.Location = new Point(1064, 228);
             this.audioRTAPanel.Name = "audioRTAPanel";
-            this.audioRTAPanel.Size = new Size(0xa9, 0x18);
+            this.audioRTAPanel.Size = new Size(169, 24);
             this.audioRTAPanel.TabIndex = 8;
             
             this.lmPanelWithLabel1.BackColor = Color.White;
@@ -355,36 +353,36 @@ namespace renbeRen
             this.lmPanelWithLabel1.Controls.Add(this.chkLCHMute);
             this.lmPanelWithLabel1.Controls.Add(this.chkRCHMute);
             this.lmPanelWithLabel1.LabelLayout = lmLabelLayout.TopLeft;
-            this.lmPanelWithLabel1.Location = new Point(0x130, 4);
+            this.lmPanelWithLabel1.Location = new Point(304, 4);
             this.lmPanelWithLabel1.Name = "lmPanelWithLabel1";
-            this.lmPanelWithLabel1.Size = new Size(0x138, 250);
-            this.lmPanelWithLabel1.TabIndex = 0x17;
+            this.lmPanelWithLabel1.Size = new Size(312, 250);
+            this.lmPanelWithLabel1.TabIndex = 23;
             
             this.labelHPFSlope.AutoSize = true;
-            this.labelHPFSlope.Font = new Font("宋体", 12f, FontStyle.Regular, GraphicsUnit.Pixel, 0x86);
+            this.labelHPFSlope.Font = new Font("宋体", 12f, FontStyle.Regular, GraphicsUnit.Pixel, 134);
             this.labelHPFSlope.Location = new Point(20, 50);
             this.labelHPFSlope.Name = "labelHPFSlope";
-            this.labelHPFSlope.Size = new Size(0x8f, 12);
-            this.labelHPFSlope.TabIndex = 0x17;
+            this.labelHPFSlope.Size = new Size(143, 12);
+            this.labelHPFSlope.TabIndex = 23;
             this.labelHPFSlope.Text = "Filter Slope : 12dB/oct";
             
             this.labelHPF.AutoSize = true;
-            this.labelHPF.Location = new Point(0x15, 0x17);
+            this.labelHPF.Location = new Point(21, 23);
             this.labelHPF.Name = "labelHPF";
-            this.labelHPF.Size = new Size(0x2f, 12);
-            this.labelHPF.TabIndex = 0x17;
+            this.labelHPF.Size = new Size(47, 12);
+            this.labelHPF.TabIndex = 23;
             this.labelHPF.Text = "    HPF";
             
             this.lmSliderFreq1.currIndex = -1;
-            this.lmSliderFreq1.Location = new Point(80, 0x12);
+            this.lmSliderFreq1.Location = new Point(80, 18);
             this.lmSliderFreq1.Name = "lmSliderFreq1";
-            this.lmSliderFreq1.Size = new Size(220, 0x16);
-            this.lmSliderFreq1.TabIndex = 0x16;
+            this.lmSliderFreq1.Size = new Size(220, 22);
+            this.lmSliderFreq1.TabIndex = 22;
             
             this.lmCHDelay1.BackColor = Color.White;
-            this.lmCHDelay1.Location = new Point(5, 0x51);
+            this.lmCHDelay1.Location = new Point(5, 81);
             this.lmCHDelay1.Name = "lmCHDelay1";
-            this.lmCHDelay1.Size = new Size(0x12e, 0x2d);
+            this.lmCHDelay1.Size = new Size(302, 45);
             this.lmCHDelay1.TabIndex = 6;
             
             this.chkLCHMute.BackColor = Color.Transparent;
@@ -397,10 +395,10 @@ namespace renbeRen
             this.chkLCHMute.FlatStyle = FlatStyle.Flat;
             this.chkLCHMute.Font = new Font("宋体", 12f, FontStyle.Regular, GraphicsUnit.Pixel);
             this.chkLCHMute.isMute = false;
-            this.chkLCHMute.Location = new Point(0x27, 140);
+            this.chkLCHMute.Location = new Point(39, 140);
             this.chkLCHMute.Name = "chkLCHMute";
-            this.chkLCHMute.Size = new Size(0x62, 0x18);
-            this.chkLCHMute.TabIndex = 0x15;
+            this.chkLCHMute.Size = new Size(98, 24);
+            this.chkLCHMute.TabIndex = 21;
             this.chkLCHMute.Text = "L CH Mute";
             this.chkLCHMute.UseVisualStyleBackColor = false;
             
@@ -412,19 +410,19 @@ namespace renbeRen
             this.chkRCHMute.FlatAppearance.MouseDownBackColor = Color.Transparent;
             this.chkRCHMute.FlatAppearance.MouseOverBackColor = Color.Transparent;
             this.chkRCHMute.FlatStyle = FlatStyle.Flat;
-            this.chkRCHMute.Font = new Font("宋体", 12f, FontStyle.Regular, GraphicsUnit.Pixel, 0x86);
+            this.chkRCHMute.Font = new Font("宋体", 12f, FontStyle.Regular, GraphicsUnit.Pixel, 134);
             this.chkRCHMute.isMute = false;
-            this.chkRCHMute.Location = new Point(0xa9, 140);
+            this.chkRCHMute.Location = new Point(169, 140);
             this.chkRCHMute.Name = "chkRCHMute";
-            this.chkRCHMute.Size = new Size(0x62, 0x18);
-            this.chkRCHMute.TabIndex = 0x14;
+            this.chkRCHMute.Size = new Size(98, 24);
+            this.chkRCHMute.TabIndex = 20;
             this.chkRCHMute.Text = "R CH Mute";
             this.chkRCHMute.UseVisualStyleBackColor = false;
             
             this.lmOutput11.BackColor = Color.White;
             this.lmOutput11.Location = new Point(2, 3);
             this.lmOutput11.Name = "lmOutput11";
-            this.lmOutput11.Size = new Size(0x128, 0xfe);
+            this.lmOutput11.Size = new Size(296, 254);
             this.lmOutput11.TabIndex = 4;
 
             this.outputOption.Location = new Point(177, 222);
@@ -435,16 +433,16 @@ namespace renbeRen
             this.outputOption.workSelect = lmWorkSelect.Sing;
 
             base.AutoScaleMode = AutoScaleMode.None;
-            base.ClientSize = new Size(0x4e5, 0x110);
+            base.ClientSize = new Size(1253, 272);
             base.Controls.Add(this.audioRTAPanel);
             base.Controls.Add(this.lmPanelWithLabel1);
             base.Controls.Add(this.lmOutput11);
             base.Controls.Add(this.panel1);
-            this.Font = new Font("宋体", 12f, FontStyle.Regular, GraphicsUnit.Pixel, 0x86);
+            this.Font = new Font("宋体", 12f, FontStyle.Regular, GraphicsUnit.Pixel, 134);
             base.FormBorderStyle = FormBorderStyle.None;
             base.Name = "FormOutput";
             this.Text = "FormMainOutput";
-            base.Load += new EventHandler(this.FormMainOutput_Load);
+            base.Load += new EventHandler(this.FormOutput_Load);
             this.panel1.ResumeLayout(false);
             this.lmPanelWithLabel1.ResumeLayout(false);
             this.lmPanelWithLabel1.PerformLayout();

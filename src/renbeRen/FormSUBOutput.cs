@@ -1,5 +1,5 @@
 /*
- * Presents and edits the subwoofer output. The two level controls and the embedded 7-band EQ form
+ * Presents and edits the subwoofer output. The level and filter controls and the embedded EQ form
  * are bound to the subOutput module. The delay, mute and work option controls write straight into
  * that module and the music module. The constructor builds the controls and EQForm. Load then
  * embeds EQForm in panel1, hooks the change handlers, copies module state into every control and

@@ -69,8 +69,7 @@ namespace renbeRen
         {
             set
             {
-                lmCommProcess process = value;
-                switch (process)
+                switch (value)
                 {
                     case lmCommProcess.Connect:
                         this.Text = lmCore.lmResource.GetInstance()._strDict["ConnectStatus"];

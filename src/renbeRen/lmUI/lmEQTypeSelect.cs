@@ -76,7 +76,7 @@ namespace renbeRen.lmUI
 		{
 			_eq = eq;
 
-			UpdateBtnBackColor();
+			UpdateBtnBackgroundImage();
 		}
 
 		public void RegisterEQTypeChangedHandler(EventHandler handler)
@@ -143,12 +143,12 @@ namespace renbeRen.lmUI
 				if( _eq != null )
 				{
 					_eq.type = value;
-					UpdateBtnBackColor();
+					UpdateBtnBackgroundImage();
 				}
 			}
 		}
 
-		private void UpdateBtnBackColor()
+		private void UpdateBtnBackgroundImage()
 		{
             if( _eq.type == lmEQType.Peaking ) {
                 buttonP.BackgroundImage = Resources.PeakChecked;

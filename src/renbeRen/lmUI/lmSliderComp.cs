@@ -1,4 +1,5 @@
 using System;
+using lmCore;
 
 namespace renbeRen.lmUI
 {
@@ -30,7 +31,7 @@ namespace renbeRen.lmUI
         private string _label = "";
         private int _min = 0;
 
-        public lmSliderTL() : base(34)
+        public lmSliderTL() : base(Compressor.MaxAL)
         {
         }
 
@@ -57,7 +58,7 @@ namespace renbeRen.lmUI
     /// </summary>
     public class lmSliderAT : lmSliderComp
     {
-        public lmSliderAT() : base(15)
+        public lmSliderAT() : base(Compressor.MaxAT)
         {
         }
     }
@@ -67,7 +68,7 @@ namespace renbeRen.lmUI
     /// </summary>
     public class lmSliderRT : lmSliderComp
     {
-        public lmSliderRT() : base(7)
+        public lmSliderRT() : base(Compressor.MaxRT)
         {
         }
     }
@@ -77,7 +78,7 @@ namespace renbeRen.lmUI
     /// </summary>
     public class lmSliderRatio : lmSliderComp
     {
-        public lmSliderRatio() : base(40)
+        public lmSliderRatio() : base(Compressor.MaxRATIO)
         {
         }
     }
