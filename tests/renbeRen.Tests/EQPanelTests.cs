@@ -80,11 +80,11 @@ namespace renbeRen.Tests
                 panel.Drag(panel.Filter(0), panel.At(200, -3));
                 short hpf = mic.hpf;
                 Assert.NotEqual(50, hpf);
-                Assert.Equal(hpf, (int)slider.currIndex);
+                Assert.Equal(hpf, slider.currIndex);
 
                 form.Hide();
                 panel.Drag(panel.Filter(0), panel.At(100, -3));
-                Assert.Equal(hpf, (int)slider.currIndex);
+                Assert.Equal(hpf, slider.currIndex);
             }
             finally
             {
